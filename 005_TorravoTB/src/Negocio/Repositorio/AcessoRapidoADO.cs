@@ -59,5 +59,27 @@ namespace Torravo.TB.Negocio.Repositorio
                 }
             }
         }
+
+        #region Metodos [Sem Uso]
+        public void Excluir(string Entidade)
+        {
+            throw new NotImplementedException();
+        }
+
+        public AcessoRapidoSistema ListarPorId(string id)
+        {
+            throw new NotImplementedException();
+        }
+
+        public string BuscarEstado()
+        {
+            throw new NotImplementedException();
+        }
+
+        public string BuscarGP()
+        {
+            throw new NotImplementedException();
+        }
+        #endregion
     }
 }

@@ -64,5 +64,17 @@ namespace Torravo.TB.Negocio.Repositorio
             }
 
         }
+
+        #region Metodos [Sem Uso]
+        public string BuscarEstado()
+        {
+            throw new NotImplementedException();
+        }
+
+        public string BuscarGP()
+        {
+            throw new NotImplementedException();
+        }
+        #endregion
     }
 }

@@ -1,6 +1,8 @@
 using Torravo.TB.Modelo.Contrato;
 using Torravo.TB.Modelo.Dominio;
 using Torravo.TB.Negocio.Conexao;
+using System;
+using System.Collections.Generic;
 
 namespace Torravo.TB.Negocio.Repositorio
 {
@@ -20,5 +22,40 @@ namespace Torravo.TB.Negocio.Repositorio
                 return ctx.RetornaDescricao(q);
             }
         }
+
+        /// <summary>
+        /// A única empresa: a que ListarNomeEmpresa lê de Parametros.
+        /// </summary>
+        public IEnumerable<Empresa> ListarTodos()
+        {
+            return new List<Empresa> { ListarPorId(null) };
+        }
+
+        public Empresa ListarPorId(string id)
+        {
+            return new Empresa { dsEmpresa = ListarNomeEmpresa() };
+        }
+
+        #region Metodos [Sem Uso]
+        public void Salvar(Empresa Entidade)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void Excluir(string Entidade)
+        {
+            throw new NotImplementedException();
+        }
+
+        public string BuscarEstado()
+        {
+            throw new NotImplementedException();
+        }
+
+        public string BuscarGP()
+        {
+            throw new NotImplementedException();
+        }
+        #endregion
     }
 }

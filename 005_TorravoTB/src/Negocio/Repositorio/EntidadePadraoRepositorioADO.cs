@@ -235,5 +235,21 @@ namespace Torravo.TB.Negocio.Repositorio
             return lista;
         }
 
+        #region Metodos [Sem Uso]
+        public void Excluir(string Entidade)
+        {
+            throw new NotImplementedException();
+        }
+
+        public string BuscarEstado()
+        {
+            throw new NotImplementedException();
+        }
+
+        public string BuscarGP()
+        {
+            throw new NotImplementedException();
+        }
+        #endregion
     }
 }

@@ -2,6 +2,7 @@ using Torravo.TB.DominioAdmTB.Dominio;
 using Torravo.TB.Modelo.Contrato;
 using Torravo.TB.Negocio.Conexao;
 using System;
+using System.Collections.Generic;
 
 namespace Torravo.TB.Negocio.Repositorio
 {
@@ -53,5 +54,27 @@ namespace Torravo.TB.Negocio.Repositorio
                 Conexao.Executa(string.Format("UPDATE Parametros SET dt_UltimaVerificacaoLIC = '{0}'", lic.DataUltimaVerificacao.ToString("yyyy/MM/dd HH:mm:ss")));
             }
         }
+
+        #region Metodos [Sem Uso]
+        public void Excluir(string Entidade)
+        {
+            throw new NotImplementedException();
+        }
+
+        public IEnumerable<Licenca> ListarTodos()
+        {
+            throw new NotImplementedException();
+        }
+
+        public string BuscarEstado()
+        {
+            throw new NotImplementedException();
+        }
+
+        public string BuscarGP()
+        {
+            throw new NotImplementedException();
+        }
+        #endregion
     }
 }
