@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Specialized;
+using System.Configuration;
+using System.Data.SqlClient;
+using System.IO;
+using System.Web;
+using System.Web.Mvc;
+using System.Web.Routing;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace TorravoTB.Tests
+{
+    /// <summary>
+    /// Junta os controllers como o programa os junta, mas no processo do teste: contexto HTTP com
+    /// Server.MapPath numa pasta temporária, pasta da aplicação para o menu padrão, e SQL direto no
+    /// stand-in para preparar os dados.
+    /// </summary>
+    public static class Ambiente
+    {
+        public static readonly string Raiz = Path.Combine(Path.GetTempPath(), "torravo-testes-" + Guid.NewGuid().ToString("N"));
+
+        static Ambiente()
+        {
+            // HostingEnvironment.ApplicationPhysicalPath (AppTools.buscaCaminhoMenuXML) lê este dado no Mono.
+            var pastaWeb = Path.Combine(PastaDoRepositorio(), "002_TorravoTBControllers") + Path.DirectorySeparatorChar;
+            AppDomain.CurrentDomain.SetData(".appPath", pastaWeb);
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+        }
+
+        public static string PastaDoRepositorio()
+        {
+            var pasta = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(pasta.FullName, "TorravoTB.slnx"))) pasta = pasta.Parent;
+            return pasta.FullName;
+        }
+
+        public static T Prepara<T>(T controlador, NameValueCollection form = null) where T : Controller
+        {
+            var contexto = new ContextoHttp(form ?? new NameValueCollection());
+            controlador.ControllerContext = new ControllerContext(contexto, new RouteData(), controlador);
+            controlador.Url = new UrlHelper(new RequestContext(contexto, new RouteData()), RouteTable.Routes);
+            return controlador;
+        }
+
+        public static string Caminho(string virtual_)
+        {
+            return Path.Combine(Raiz, virtual_.TrimStart('/', '~').Replace('/', Path.DirectorySeparatorChar));
+        }
+
+        public static string ConnectionString(string banco = "MASTER_DW")
+        {
+            return ConfigurationManager.ConnectionStrings["TorravoConnection"].ConnectionString.Replace("MASTER_DW", banco);
+        }
+
+        public static void Sql(string sql, string banco = "MASTER_DW")
+        {
+            using (var conexao = new SqlConnection(ConnectionString(banco)))
+            {
+                conexao.Open();
+                new SqlCommand(sql, conexao).ExecuteNonQuery();
+            }
+        }
+
+        public static object Valor(string sql, string banco = "MASTER_DW")
+        {
+            using (var conexao = new SqlConnection(ConnectionString(banco)))
+            {
+                conexao.Open();
+                return new SqlCommand(sql, conexao).ExecuteScalar();
+            }
+        }
+
+        /// <summary>Cria a base do DW (CREATE DATABASE e o script da família) se ainda não existe.</summary>
+        public static void CriaBase(string banco, string familia)
+        {
+            try { Sql("CREATE DATABASE " + banco); }
+            catch (SqlException) { return; }
+            Sql(File.ReadAllText(Path.Combine(PastaDoRepositorio(), "Database", familia + ".sql")), banco);
+        }
+
+        public class ArquivoPostado : HttpPostedFileBase
+        {
+            private readonly string _nome;
+            private readonly byte[] _conteudo;
+
+            public ArquivoPostado(string nome, string conteudo)
+            {
+                _nome = nome;
+                _conteudo = System.Text.Encoding.UTF8.GetBytes(conteudo);
+            }
+
+            public override string FileName { get { return _nome; } }
+            public override int ContentLength { get { return _conteudo.Length; } }
+            public override Stream InputStream { get { return new MemoryStream(_conteudo); } }
+            public override void SaveAs(string filename) { File.WriteAllBytes(filename, _conteudo); }
+        }
+
+        private class ContextoHttp : HttpContextBase
+        {
+            private readonly Requisicao _requisicao;
+            private readonly Servidor _servidor = new Servidor();
+            private readonly System.Collections.IDictionary _itens = new System.Collections.Hashtable();
+
+            public ContextoHttp(NameValueCollection form) { _requisicao = new Requisicao(form); }
+            public override HttpRequestBase Request { get { return _requisicao; } }
+            public override HttpServerUtilityBase Server { get { return _servidor; } }
+            public override System.Collections.IDictionary Items { get { return _itens; } }
+            public override HttpSessionStateBase Session { get { return null; } }
+        }
+
+        private class Requisicao : HttpRequestBase
+        {
+            private readonly NameValueCollection _form;
+            public Requisicao(NameValueCollection form) { _form = form; }
+            public override NameValueCollection Form { get { return _form; } }
+            public override NameValueCollection QueryString { get { return new NameValueCollection(); } }
+            public override string ApplicationPath { get { return "/"; } }
+            public override Uri Url { get { return new Uri("http://127.0.0.1/"); } }
+            public override string HttpMethod { get { return "POST"; } }
+            public override NameValueCollection ServerVariables { get { return new NameValueCollection(); } }
+        }
+
+        private class Servidor : HttpServerUtilityBase
+        {
+            public override string MapPath(string path)
+            {
+                var caminho = Caminho(path);
+                Directory.CreateDirectory(Path.GetDirectoryName(caminho.TrimEnd(Path.DirectorySeparatorChar)));
+                return caminho;
+            }
+        }
+    }
+}
