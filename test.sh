@@ -5,14 +5,15 @@ set -e
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
 dotnet build TorravoTB.slnx -nologo -v q
-SQL_PORTA=${SQL_PORTA:-14331}; SMTP_PORTA=${SMTP_PORTA:-2526}
+SQL_PORTA=${SQL_PORTA:-14331}; SMTP_PORTA=${SMTP_PORTA:-2525}
 DADOS=$(mktemp -d); PIDS=""
+export SMTP_LOG="$DADOS/smtp.log"  # o que o servidor SMTP recebe, para os testes da recuperação de senha
 trap 'kill $PIDS 2>/dev/null || true; rm -rf "$DADOS"' EXIT
 if [ -f stubs/SqlServer/SqlServer.csproj ]; then
   dotnet stubs/SqlServer/bin/Release/net10.0/SqlServer.dll $SQL_PORTA "$DADOS" Database > "$DADOS/sql.log" 2>&1 & PIDS="$PIDS $!"
   for i in $(seq 100); do grep -q listening "$DADOS/sql.log" && break; sleep 0.2; done
 fi
-python3 -m aiosmtpd -n -l 127.0.0.1:$SMTP_PORTA > "$DADOS/smtp.log" 2>&1 & PIDS="$PIDS $!"
+python3 -u -m aiosmtpd -n -l 127.0.0.1:$SMTP_PORTA > "$SMTP_LOG" 2>&1 & PIDS="$PIDS $!"
 set +e
 mono "$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" \
   tests/TorravoTB.Tests/bin/Debug/net48/TorravoTB.Tests.dll -noshadow | tee "$DADOS/xunit.log"
