@@ -79,12 +79,12 @@ namespace Torravo.TB.Controllers
         }
 
         [HttpPost]
-        public ActionResult BuscarDescricaoRelatorio(int idRelatorioEspecifico)
+        public ActionResult BuscarDescricaoRelatorio(int idRelatorioEspecifico, int idTema)
         {
 
             PublicacoesAplicacao appArq = PublicacoesAplicacaoConstrutor.ArquivosRepositorioADO();
 
-            string dsDiscricaoRelatorio = appArq.BuscarDescricaoRelatorio(idRelatorioEspecifico).First().dsObjetivo;
+            string dsDiscricaoRelatorio = appArq.BuscarDescricaoRelatorio(idRelatorioEspecifico, idTema).First().dsObjetivo;
 
             return Json(new
             {

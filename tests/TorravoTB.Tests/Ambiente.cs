@@ -3,12 +3,14 @@ using System.Collections.Specialized;
 using System.Configuration;
 using System.Data.SqlClient;
 using System.IO;
+using System.Reflection;
 using System.Web;
 using System.Web.Mvc;
 using System.Web.Routing;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: TestFramework("TorravoTB.Tests.Inicializacao", "TorravoTB.Tests")]
 
 namespace TorravoTB.Tests
 {
@@ -23,10 +25,19 @@ namespace TorravoTB.Tests
 
         static Ambiente()
         {
-            // HostingEnvironment.ApplicationPhysicalPath (AppTools.buscaCaminhoMenuXML) lê este dado no Mono.
-            var pastaWeb = Path.Combine(PastaDoRepositorio(), "002_TorravoTBControllers") + Path.DirectorySeparatorChar;
-            AppDomain.CurrentDomain.SetData(".appPath", pastaWeb);
+            // HostingEnvironment.ApplicationPhysicalPath (AppTools.buscaCaminhoMenuXML) lê ".appPath" no
+            // Mono; ao iniciar, o System.Web do Mono troca a configuração pela da aplicação web, e a do
+            // teste (a connection string) é posta de volta.
+            var sistema = typeof(ConfigurationManager).GetProperty("ConfigurationSystem", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            AppDomain.CurrentDomain.SetData(".appPath", Path.Combine(PastaDoRepositorio(), "002_TorravoTBControllers") + Path.DirectorySeparatorChar);
             AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            System.Web.Hosting.HostingEnvironment.ApplicationPhysicalPath.ToString();
+            typeof(ConfigurationManager).GetMethod("ChangeConfigurationSystem", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new[] { sistema });
+        }
+
+        /// <summary>Chamado antes de qualquer teste (Inicializacao), para que nenhum use a configuração antes dela.</summary>
+        public static void Inicia()
+        {
         }
 
         public static string PastaDoRepositorio()
@@ -130,6 +141,14 @@ namespace TorravoTB.Tests
                 Directory.CreateDirectory(Path.GetDirectoryName(caminho.TrimEnd(Path.DirectorySeparatorChar)));
                 return caminho;
             }
+        }
+    }
+
+    public class Inicializacao : Xunit.Sdk.XunitTestFramework
+    {
+        public Inicializacao(Xunit.Abstractions.IMessageSink mensagens) : base(mensagens)
+        {
+            Ambiente.Inicia();
         }
     }
 }

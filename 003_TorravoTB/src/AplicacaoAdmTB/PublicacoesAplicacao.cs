@@ -127,11 +127,11 @@ namespace Torravo.TB.AplicacaoAdmTB
             return ent.ListarRelatoriosEspecificos(idTema);
         }
 
-        public IEnumerable<Util> BuscarDescricaoRelatorio(int idRelatorio)
+        public IEnumerable<Util> BuscarDescricaoRelatorio(int idRelatorio, int idTema)
         {
             UtilRepositorioADO ent = new UtilRepositorioADO();
 
-            return ent.ListarRelatoriosEspecificosDescricao(idRelatorio);
+            return ent.ListarRelatoriosEspecificosDescricao(idRelatorio, idTema);
         }
 
         public IEnumerable<Util> RetornaTamanhoMaximoArquivo()

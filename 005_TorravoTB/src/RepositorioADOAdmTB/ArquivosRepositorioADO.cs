@@ -82,7 +82,7 @@ namespace Torravo.TB.RepositorioADOAdmTB
             sql += string.Format(" DT_VIGENCIA = '{0}', ", arquivo.AnoVigencia);
             sql += string.Format(" DS_NOME_REDUZIDO = CASE WHEN IN_RELATORIO_ESPECIFICO = 'True' THEN (SELECT DS_RELATORIO FROM ARQUIVOS_RELATORIOS_ESPECIFICOS" +
                                 " WHERE ID_AREA = " + arquivo.idArea + "AND ID_TEMA = " + arquivo.idTema + " " +
-                                "AND ID_RELATORIOS_ESPECIFICOS = '{1}')" +
+                                "AND ID_RELATORIO = '{1}')" +
                                 "ELSE '{0}'" +
                                 "END, ", string.IsNullOrEmpty(arquivo.dsNomeResumido)? "" : arquivo.dsNomeResumido.Trim().Replace("'", "''"), arquivo.idRelatorioEspecifico);
             if (arquivo.idUnidadeGestora.HasValue)

@@ -320,11 +320,11 @@ namespace Torravo.TB.RepositorioADOAdmTB.Repositorio
                 return TransformaListaRelEspecificos(reader);
             }
         }
-        public IEnumerable<Util> ListarRelatoriosEspecificosDescricao(int id)
+        public IEnumerable<Util> ListarRelatoriosEspecificosDescricao(int id, int idTema)
         {
             using (Conexao = new Contexto())
             {
-                string sql = "select DS_OBJETIVO from ARQUIVOS_RELATORIOS_ESPECIFICOS where ID_RELATORIOS_ESPECIFICOS = " + id.ToString();
+                string sql = "select DS_OBJETIVO from ARQUIVOS_RELATORIOS_ESPECIFICOS where ID_RELATORIO = " + id.ToString() + " and ID_TEMA = " + idTema.ToString();
 
                 SqlDataReader reader = Conexao.ExecutaDr(sql);
                 return TransformaListaRelEspecificosDescricao(reader);
