@@ -5,6 +5,7 @@ set -e
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
 dotnet build TorravoTB.slnx -nologo -v q
+dotnet build stubs/SqlServer -c Release -nologo -v q
 SQL_PORTA=${SQL_PORTA:-14331}; SMTP_PORTA=${SMTP_PORTA:-2525}
 DADOS=$(mktemp -d); PIDS=""
 export SMTP_LOG="$DADOS/smtp.log"  # o que o servidor SMTP recebe, para os testes da recuperação de senha
