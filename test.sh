@@ -14,7 +14,7 @@ if [ -f stubs/SqlServer/SqlServer.csproj ]; then
   dotnet stubs/SqlServer/bin/Release/net10.0/SqlServer.dll $SQL_PORTA "$DADOS" Database > "$DADOS/sql.log" 2>&1 & PIDS="$PIDS $!"
   for i in $(seq 100); do grep -q listening "$DADOS/sql.log" && break; sleep 0.2; done
 fi
-python3 -u -m aiosmtpd -n -l 127.0.0.1:$SMTP_PORTA > "$SMTP_LOG" 2>&1 & PIDS="$PIDS $!"
+/usr/bin/python3 -u -m aiosmtpd -n -l 127.0.0.1:$SMTP_PORTA > "$SMTP_LOG" 2>&1 & PIDS="$PIDS $!"
 set +e
 mono "$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" \
   tests/TorravoTB.Tests/bin/Debug/net48/TorravoTB.Tests.dll -noshadow | tee "$DADOS/xunit.log"

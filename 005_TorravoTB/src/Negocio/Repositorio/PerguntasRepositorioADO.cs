@@ -118,7 +118,7 @@ namespace Torravo.TB.Negocio.Repositorio
         {
             string comando = "";
             comando = "INSERT INTO PERGUNTAS_FREQUENTES (DS_PERGUNTA, DS_RESPOSTA, IN_PERGUNTA_PADRAO, IN_VISIVEL_PORTAL, IN_ORDEM_EXIBICAO) ";
-            comando += string.Format(" VALUES (' {0}', ", EscaparTexto(Pergunta.descricaoPergunta));
+            comando += string.Format(" VALUES ('{0}', ", EscaparTexto(Pergunta.descricaoPergunta));
             comando += string.Format(" '{0}', ", EscaparTexto(Pergunta.descricaoResposta));
             // Hard-coded rather than taken from the object, so a caller cannot create a protected
             // default entry.

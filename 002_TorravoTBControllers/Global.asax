@@ -1,0 +1,1 @@
+<%@ Application Inherits="Torravo.TB.Controllers.MvcApplication" Language="C#" %>
