@@ -58,5 +58,33 @@ namespace TorravoTB.Tests
             try { resultado.ExecuteResult(controlador.ControllerContext); } catch (Exception) { }
             Assert.Equal("Erro ao salvar o registro!", controlador.TempData["mensagem"]);
         }
+
+        [Fact]
+        public void SeletoresDeAnoEntidadeEUnidadeLeemABaseDoDW()
+        {
+            // Uma base contábil (área 4) do ano 2031, agendada, com duas unidades gestoras.
+            Ambiente.CriaBase("DW_LC131_FC_9", "DW_LC131_FC");
+            Ambiente.Sql("DELETE FROM CP_Dim_UnidadeGestora INSERT INTO CP_Dim_UnidadeGestora VALUES (-1, 'Consolidada'), (2, 'Fundo'), (1, 'Prefeitura')", "DW_LC131_FC_9");
+            Ambiente.Sql("INSERT INTO DBDESTINO (ID_DBDESTINO, NM_DBDESTINO, NM_PROPRIETARIO, ID_AREA, DT_ANOEXERCICIO) VALUES (9609, 'DW_LC131_FC_9', 'Prefeitura de Teste', 4, 2031) " +
+                         "INSERT INTO AGENDAMENTO VALUES (9609, 2031) INSERT INTO CONFIG_TRABALHO_AGENDAMENTO VALUES (9609, 9609) INSERT INTO TRABALHO VALUES (9609, 9609)");
+            try
+            {
+                var controlador = Ambiente.Prepara(new EntidadesCController());
+                Assert.Contains(((System.Collections.Generic.IEnumerable<Util>)controlador.ListarAnos().Data), u => u.anoVigencia == 2031);
+
+                var entidade = Assert.Single((System.Collections.Generic.IEnumerable<Util>)controlador.BuscarEntidades(4, 2031).Data);
+                Assert.Equal("DW_LC131_FC_9", entidade.nmBancoDestino);
+                Assert.Equal("Prefeitura de Teste", entidade.dsNomeEntidade);
+
+                var unidades = ((System.Collections.Generic.IEnumerable<Util>)controlador.BuscarUnidadesGestoras(4, entidade.nmBancoDestino, 2031).Data).ToList();
+                Assert.Equal(new[] { 9999, 1, 2 }, unidades.Select(u => u.idUnidadeGestora).OrderBy(i => i == 9999 ? 0 : i));
+                Assert.Equal(9999, unidades[0].idUnidadeGestora);
+            }
+            finally
+            {
+                Ambiente.Sql("DELETE FROM DBDESTINO WHERE ID_DBDESTINO = 9609 DELETE FROM AGENDAMENTO WHERE ID_AGENDAMENTO = 9609 " +
+                             "DELETE FROM CONFIG_TRABALHO_AGENDAMENTO WHERE ID_AGENDAMENTO = 9609 DELETE FROM TRABALHO WHERE ID_TRABALHO = 9609");
+            }
+        }
     }
 }

@@ -66,6 +66,13 @@ namespace TorravoTB.Tests
             var texto = (string)((ViewResult)new LicencaController().Invalida("a<b>" + Environment.NewLine + "c")).Model;
             Assert.Contains((string)Ambiente.Valor("SELECT NmPrefeitura FROM Parametros"), texto);
             Assert.EndsWith("a&lt;b&gt;<br/>c", texto);
+
+            // EmpresaAplicacao.ListaEmpresa, que a página chama, semeia áreas, temas, relatórios, perguntas e favoritos.
+            Assert.Equal(5, Convert.ToInt32(Ambiente.Valor("SELECT COUNT(*) FROM ARQUIVOS_AREAS")));
+            Assert.Equal(2, Convert.ToInt32(Ambiente.Valor("SELECT COUNT(*) FROM ARQUIVOS_TEMAS WHERE ID_TEMA IN (500, 700)")));
+            Assert.Equal(77, Convert.ToInt32(Ambiente.Valor("SELECT COUNT(*) FROM ARQUIVOS_RELATORIOS_ESPECIFICOS")));
+            Assert.True(Convert.ToInt32(Ambiente.Valor("SELECT COUNT(*) FROM PERGUNTAS_FREQUENTES WHERE IN_PERGUNTA_PADRAO = 'S'")) >= 8);
+            Assert.True(Convert.ToInt32(Ambiente.Valor("SELECT COUNT(*) FROM MENU_FAVORITOS")) >= 50);
         }
 
         /// <summary>
