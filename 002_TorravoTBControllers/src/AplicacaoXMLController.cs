@@ -350,8 +350,8 @@ namespace Torravo.TB.Controllers
                 try
                 {
                     var script = new JavaScriptSerializer();
-                    var jsonDic = script.DeserializeObject(aplicacao.jsonRep);
-                    var kendTreeViewStrut = script.ConvertToType<KendoTreeViewStrut[]>(jsonDic);
+                    // Deserialize direto: o ConvertToType do Mono não converte objetos (Convert.ChangeType).
+                    var kendTreeViewStrut = script.Deserialize<KendoTreeViewStrut[]>(aplicacao.jsonRep);
                     var appAplicacao = appConfiguracaoXML.loadAplicacaoXML();
                     appAplicacao = atualizaDadosXML(appAplicacao, kendTreeViewStrut[0].items);
                     appAplicacao = atualizaDadosXML(appAplicacao, kendTreeViewStrut[0].items);

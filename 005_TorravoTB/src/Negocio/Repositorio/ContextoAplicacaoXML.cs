@@ -20,10 +20,10 @@ namespace Torravo.TB.Negocio.Repositorio
         private static string _caminhoXML;
         private static readonly ContextoAplicacaoXML _instance = new ContextoAplicacaoXML();
         private readonly XmlSerializer _serializador = new XmlSerializer(typeof(AplicacaoXML));
+        private readonly AplicacaoXML _aplicacao = new AplicacaoXML();
 
         private ContextoAplicacaoXML()
         {
-            Aplicacao = new AplicacaoXML();
             // Comandos configurados em outras telas (ParametrosPortal), que a árvore do menu não mostra.
             Comandos_Config = new List<string> { "Comando_informacoesContabeis", "Comando_Unidades_Gestoras", "Comando_ServidoresEfetivos" };
             TelasSomenteLeitura = new List<string> { "Comando_GestaoPessoas", "Tela_GestaoPessoas" };
@@ -40,7 +40,17 @@ namespace Torravo.TB.Negocio.Repositorio
             _caminhoXML = caminhoXML;
         }
 
-        public AplicacaoXML Aplicacao { get; private set; }
+        /// <summary>
+        /// Sempre o mesmo objeto; ainda não lido (ex.: um POST logo após reiniciar), é lido do banco.
+        /// </summary>
+        public AplicacaoXML Aplicacao
+        {
+            get
+            {
+                if (_aplicacao.Comandos == null) consultaDados();
+                return _aplicacao;
+            }
+        }
         public List<string> Comandos_Config { get; set; }
         public List<string> TelasSomenteLeitura { get; set; }
         public List<string> TelasCamposAdicionais { get; set; }
@@ -78,10 +88,10 @@ namespace Torravo.TB.Negocio.Repositorio
 
         public void saveValues(AplicacaoXML aplicacao)
         {
-            if (aplicacao == Aplicacao) return;
-            Aplicacao.Nome = aplicacao.Nome;
-            Aplicacao.estruturaCorrigida = aplicacao.estruturaCorrigida;
-            Aplicacao.Comandos = aplicacao.Comandos;
+            if (aplicacao == _aplicacao) return;
+            _aplicacao.Nome = aplicacao.Nome;
+            _aplicacao.estruturaCorrigida = aplicacao.estruturaCorrigida;
+            _aplicacao.Comandos = aplicacao.Comandos;
         }
 
         public string retornaXml(AplicacaoXML aplicacao)
@@ -127,7 +137,8 @@ namespace Torravo.TB.Negocio.Repositorio
                         NovoComando("VerbaDescontos13Cd_" + nomeBase, "Código da verba de descontos do 13º salário", "0"),
                         NovoComando("VerbaDescontosDs_" + nomeBase, "Descrição da verba de descontos", ""),
                         NovoComando("VerbaLiquidoDs_" + nomeBase, "Descrição da verba de salário líquido", ""),
-                        NovoComando("SubComando_GestaoPessoasPermiteDownloadBD_" + nomeBase, "Permitir Download de banco de dados?", "")
+                        // Mesmo código em todas as bases: o nó único da árvore (Salvar) atualiza todas.
+                        NovoComando("SubComando_GestaoPessoasPermiteDownloadBD", "Permitir Download de banco de dados?", "")
                     }
                 });
 

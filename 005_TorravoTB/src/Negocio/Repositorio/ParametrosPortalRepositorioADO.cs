@@ -909,13 +909,11 @@ namespace Torravo.TB.Negocio.Repositorio
 
             if (!string.IsNullOrEmpty(apenasPublicidade))
             {
-                // Returns every state code. When none are found the result is a one-element array
-                // holding null, not an empty array.
                 return apenasPublicidade.Split(',');
             }
             else
             {
-                return new string[1];
+                return null;
             }
         }
 
