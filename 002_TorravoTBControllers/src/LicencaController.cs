@@ -16,7 +16,7 @@ namespace Torravo.TB.Controllers
             }
             else
             {
-                texto = string.Format("A {0} não possui uma licença válida para o portal TB, até que esta situação seja regularizada o portal ficará indisponível para o uso. O erro indicado como razão para invalidar a licença é: {1}", appEmpresa.ListaEmpresa(), System.Web.HttpUtility.HtmlEncode(message)).Replace(Environment.NewLine, "<br/>");
+                texto = string.Format("A {0} não possui uma licença válida para o portal TB, até que esta situação seja regularizada o portal ficará indisponível para o uso. O erro indicado como razão para invalidar a licença é: {1}", appEmpresa.ListaEmpresa(), message).Replace(Environment.NewLine, "<br/>");
             }
 
             return View(null, null, texto);

@@ -1,10 +1,10 @@
 using System.Linq;
 using System.Web.Mvc;
 using System.Web.Security;
+using Torravo.TB.Aplicacao;
 using Torravo.TB.AplicacaoAdmTB.RecuperarSenha;
 using Torravo.TB.AplicacaoAdmTB.Serviços;
 using Torravo.TB.Modelo.Dominio;
-using Torravo.TB.Negocio.Repositorio;
 
 namespace Torravo.TB.Controllers
 {
@@ -30,7 +30,7 @@ namespace Torravo.TB.Controllers
 
             // A senha é comparada como o portal a grava: criptografada com a chave "1".
             string senha = Cryptography.CriptografaSenha(credenciais.senha, "1");
-            if (!new UsuarioRepositorioADO().ValidarCredenciais(credenciais.usuario, credenciais.senha).Any(u => u.usuario == credenciais.usuario && u.senha == senha))
+            if (!UsuarioAplicacaoConstrutor.UsuarioAplicacaoADO().ListaUsuario().Any(u => u.usuario == credenciais.usuario && u.senha == senha))
             {
                 ModelState.AddModelError("", "Usuário ou senha inválidos.");
                 return View(credenciais);

@@ -6,7 +6,7 @@ using System.Web.Routing;
 namespace Torravo.TB.Controllers
 {
     /// <summary>
-    /// Início da aplicação (Global.asax): rotas da Web API e do MVC e o filtro global da licença.
+    /// Início da aplicação (Global.asax): rotas da Web API e do MVC e o filtro da licença nos dois.
     /// </summary>
     public class MvcApplication : HttpApplication
     {
@@ -24,6 +24,7 @@ namespace Torravo.TB.Controllers
 
         public static void RegistraRotasApi(HttpConfiguration config)
         {
+            config.Filters.Add(new LicencaFilter());
             config.Routes.MapHttpRoute("DefaultApi", "api/{controller}/{id}", new { id = RouteParameter.Optional });
         }
 

@@ -67,20 +67,39 @@ namespace TorravoTB.Tests
 
         public static void Sql(string sql, string banco = "MASTER_DW")
         {
-            using (var conexao = new SqlConnection(ConnectionString(banco)))
-            {
-                conexao.Open();
-                new SqlCommand(sql, conexao).ExecuteNonQuery();
-            }
+            Executa(sql, banco);
         }
 
-        public static object Valor(string sql, string banco = "MASTER_DW")
+        /// <summary>SQL na MASTER_DW com os valores do teste como parâmetros.</summary>
+        public static void Sql(string sql, params SqlParameter[] parametros)
+        {
+            Executa(sql, "MASTER_DW", parametros);
+        }
+
+        public static object Valor(string sql, params SqlParameter[] parametros)
+        {
+            return Executa(sql, "MASTER_DW", parametros);
+        }
+
+        private static object Executa(string sql, string banco, params SqlParameter[] parametros)
         {
             using (var conexao = new SqlConnection(ConnectionString(banco)))
             {
                 conexao.Open();
-                return new SqlCommand(sql, conexao).ExecuteScalar();
+                var comando = new SqlCommand(sql, conexao);
+                comando.Parameters.AddRange(parametros);
+                return comando.ExecuteScalar();
             }
+        }
+
+        /// <summary>Registra a base do DW em DBDESTINO; com origem, também a base do GP de onde vem (DBORIGEM e CONFIGDB, com o mesmo id).</summary>
+        public static void RegistraBase(int id, string banco, string dono, int area, int ano, string origem = null)
+        {
+            var sql = "INSERT INTO DBDESTINO (ID_DBDESTINO, NM_DBDESTINO, NM_PROPRIETARIO, ID_AREA, DT_ANOEXERCICIO) VALUES (@id, @banco, @dono, @area, @ano)";
+            if (origem != null)
+                sql += " INSERT INTO DBORIGEM (ID_DBORIGEM, NM_PROPRIETARIO, NM_DBORIGEM) VALUES (@id, @dono, @origem) INSERT INTO CONFIGDB (ID_DBDESTINO, ID_DBORIGEM) VALUES (@id, @id)";
+            Sql(sql, new SqlParameter("@id", id), new SqlParameter("@banco", banco), new SqlParameter("@dono", dono), new SqlParameter("@area", area),
+                new SqlParameter("@ano", ano), new SqlParameter("@origem", (object)origem ?? DBNull.Value));
         }
 
         /// <summary>Cria a base do DW (CREATE DATABASE e o script da família) se ainda não existe.</summary>

@@ -73,16 +73,16 @@ namespace TorravoTB.Tests
                 Assert.DoesNotContain(app.ListarSituacoesEmergencia(), s => s.Titulo == "Padrao Teste 915");
 
                 // Alterar muda também o detalhamento da situação.
-                Ambiente.Sql("INSERT INTO SITUACAO_EMERGENCIA_DETALHAMENTO (ANO, ID_SITUACAO_EMERGENCIA, TITULO_SITUACAO_EMERGENCIA, DETALHAMENTO_SITUACAO_EMERGENCIA, ATIVO) VALUES ('2024', " + situacao.Id + ", 'Enchente d''Teste', 'texto', 1)");
+                Ambiente.Sql("INSERT INTO SITUACAO_EMERGENCIA_DETALHAMENTO (ANO, ID_SITUACAO_EMERGENCIA, TITULO_SITUACAO_EMERGENCIA, DETALHAMENTO_SITUACAO_EMERGENCIA, ATIVO) VALUES ('2024', @id, 'Enchente d''Teste', 'texto', 1)", new SqlParameter("@id", situacao.Id));
                 app.Salvar(new SituacaoEmergencia { Id = situacao.Id, Titulo = "Seca Teste", Ativo = false });
                 situacao = Assert.Single(app.ListarSituacoesEmergencia(), s => s.Id == situacao.Id);
                 Assert.Equal("Seca Teste", situacao.Titulo);
                 Assert.False(situacao.Ativo);
-                Assert.Equal("Seca Teste", Ambiente.Valor("SELECT TITULO_SITUACAO_EMERGENCIA FROM SITUACAO_EMERGENCIA_DETALHAMENTO WHERE ATIVO = 0 AND ID_SITUACAO_EMERGENCIA = " + situacao.Id));
+                Assert.Equal("Seca Teste", Ambiente.Valor("SELECT TITULO_SITUACAO_EMERGENCIA FROM SITUACAO_EMERGENCIA_DETALHAMENTO WHERE ATIVO = 0 AND ID_SITUACAO_EMERGENCIA = @id", new SqlParameter("@id", situacao.Id)));
 
                 app.ExcluirSituacaoEmergencia(situacao.Id.ToString());
                 Assert.DoesNotContain(app.ListarSituacoesEmergencia(), s => s.Id == situacao.Id);
-                Assert.Empty(Ids("SELECT ID FROM SITUACAO_EMERGENCIA_DETALHAMENTO WHERE ID_SITUACAO_EMERGENCIA = " + situacao.Id));
+                Assert.Null(Ambiente.Valor("SELECT ID FROM SITUACAO_EMERGENCIA_DETALHAMENTO WHERE ID_SITUACAO_EMERGENCIA = @id", new SqlParameter("@id", situacao.Id)));
             }
             finally
             {
@@ -98,8 +98,8 @@ namespace TorravoTB.Tests
             var app = PublicacoesAplicacaoConstrutor.SituacoesEmergenciaRepositorioADO();
             try
             {
-                Ambiente.Sql("INSERT INTO DBDESTINO (ID_DBDESTINO, NM_DBDESTINO, NM_PROPRIETARIO, ENTIDADE_PADRAO, ID_AREA, DT_ANOEXERCICIO, TP_TIPODW) VALUES (91501, 'DW_T915_2022', 'Dono 915', '0', 915, 2022, 1)");
-                Ambiente.Sql("INSERT INTO DBDESTINO (ID_DBDESTINO, NM_DBDESTINO, NM_PROPRIETARIO, ENTIDADE_PADRAO, ID_AREA, DT_ANOEXERCICIO, TP_TIPODW) VALUES (91502, 'DW_T915_2024', 'Dono 915', '0', 915, 2024, 1)");
+                Ambiente.RegistraBase(91501, "DW_T915_2022", "Dono 915", 915, 2022);
+                Ambiente.RegistraBase(91502, "DW_T915_2024", "Dono 915", 915, 2024);
                 Ambiente.Sql("INSERT INTO AGENDAMENTO (ID_AGENDAMENTO, EXERCICO_ANO) VALUES (91501, 2024)");
                 Ambiente.Sql("INSERT INTO TRABALHO (ID_TRABALHO, ID_DBDESTINO) VALUES (91501, 91502)");
                 Ambiente.Sql("INSERT INTO CONFIG_TRABALHO_AGENDAMENTO (ID_AGENDAMENTO, ID_TRABALHO) VALUES (91501, 91501)");
@@ -130,8 +130,8 @@ namespace TorravoTB.Tests
             var cargasAntes = app.VerificaSeExisteCargaLC();
             try
             {
-                Ambiente.Sql("INSERT INTO DBDESTINO (ID_DBDESTINO, NM_DBDESTINO, NM_PROPRIETARIO, ENTIDADE_PADRAO, ID_AREA, DT_ANOEXERCICIO, TP_TIPODW) VALUES (91601, 'DW_AG_T916_A', 'Dono 916 A', '0', 1, 2024, 1)");
-                Ambiente.Sql("INSERT INTO DBDESTINO (ID_DBDESTINO, NM_DBDESTINO, NM_PROPRIETARIO, ENTIDADE_PADRAO, ID_AREA, DT_ANOEXERCICIO, TP_TIPODW) VALUES (91602, 'DW_AG_T916_B', 'Dono 916 B', '0', 1, 2024, 1)");
+                Ambiente.RegistraBase(91601, "DW_AG_T916_A", "Dono 916 A", 1, 2024);
+                Ambiente.RegistraBase(91602, "DW_AG_T916_B", "Dono 916 B", 1, 2024);
                 Ambiente.Sql("INSERT INTO AGENDAMENTO (ID_AGENDAMENTO, EXERCICO_ANO) VALUES (91601, 2023)");
                 Ambiente.Sql("INSERT INTO AGENDAMENTO (ID_AGENDAMENTO, EXERCICO_ANO) VALUES (91602, 2024)");
                 Ambiente.Sql("INSERT INTO TRABALHO (ID_TRABALHO, ID_DBDESTINO) VALUES (91601, 91601)");
@@ -164,7 +164,7 @@ namespace TorravoTB.Tests
                 Ambiente.Sql("DELETE FROM TRABALHO WHERE ID_TRABALHO = 91601");
                 Ambiente.Sql("DELETE FROM AGENDAMENTO WHERE ID_AGENDAMENTO IN (91601, 91602)");
                 Ambiente.Sql("DELETE FROM DBDESTINO WHERE ID_DBDESTINO IN (91601, 91602)");
-                foreach (var id in padroes) Ambiente.Sql("UPDATE DBDESTINO SET ENTIDADE_PADRAO = '1' WHERE ID_DBDESTINO = " + id);
+                foreach (var id in padroes) Ambiente.Sql("UPDATE DBDESTINO SET ENTIDADE_PADRAO = '1' WHERE ID_DBDESTINO = @id", new SqlParameter("@id", id));
             }
         }
 

@@ -65,8 +65,8 @@ namespace TorravoTB.Tests
             // Uma base contábil (área 4) do ano 2031, agendada, com duas unidades gestoras.
             Ambiente.CriaBase("DW_LC131_FC_9", "DW_LC131_FC");
             Ambiente.Sql("DELETE FROM CP_Dim_UnidadeGestora INSERT INTO CP_Dim_UnidadeGestora VALUES (-1, 'Consolidada'), (2, 'Fundo'), (1, 'Prefeitura')", "DW_LC131_FC_9");
-            Ambiente.Sql("INSERT INTO DBDESTINO (ID_DBDESTINO, NM_DBDESTINO, NM_PROPRIETARIO, ID_AREA, DT_ANOEXERCICIO) VALUES (9609, 'DW_LC131_FC_9', 'Prefeitura de Teste', 4, 2031) " +
-                         "INSERT INTO AGENDAMENTO VALUES (9609, 2031) INSERT INTO CONFIG_TRABALHO_AGENDAMENTO VALUES (9609, 9609) INSERT INTO TRABALHO VALUES (9609, 9609)");
+            Ambiente.RegistraBase(9609, "DW_LC131_FC_9", "Prefeitura de Teste", 4, 2031);
+            Ambiente.Sql("INSERT INTO AGENDAMENTO VALUES (9609, 2031) INSERT INTO CONFIG_TRABALHO_AGENDAMENTO VALUES (9609, 9609) INSERT INTO TRABALHO VALUES (9609, 9609)");
             try
             {
                 var controlador = Ambiente.Prepara(new EntidadesCController());

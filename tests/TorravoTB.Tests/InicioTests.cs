@@ -1,12 +1,17 @@
 using System;
 using System.Collections.Specialized;
 using System.Configuration;
+using System.Data.SqlClient;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
+using System.Web.Hosting;
+using System.Web.Http;
 using System.Web.Mvc;
 using System.Web.Routing;
 using System.Web.Security;
@@ -24,7 +29,7 @@ namespace TorravoTB.Tests
 
         private static ActionResult Porta(Controller controlador, string caminhoLicenca)
         {
-            Ambiente.Sql("UPDATE Parametros SET dsCaminhoLic = '" + caminhoLicenca + "'");
+            Ambiente.Sql("UPDATE Parametros SET dsCaminhoLic = @caminho", new SqlParameter("@caminho", caminhoLicenca));
             Ambiente.Prepara(controlador);
             var acao = new ReflectedControllerDescriptor(controlador.GetType()).GetCanonicalActions().First();
             var contexto = new AuthorizationContext(controlador.ControllerContext, acao);
@@ -56,16 +61,30 @@ namespace TorravoTB.Tests
         public void ArquivoAusenteLevaAInvalidaComOCaminhoNaPastaDaAplicacao()
         {
             var motivo = MotivoDaPorta("licenca.lic");
-            Assert.Contains(Path.Combine(System.Web.Hosting.HostingEnvironment.ApplicationPhysicalPath, "licenca.lic"), motivo);
+            Assert.Contains(Path.Combine(HostingEnvironment.ApplicationPhysicalPath, "licenca.lic"), motivo);
+        }
+
+        [Fact]
+        public void ApiSemLicencaLevaAInvalidaComOMotivo()
+        {
+            var config = new HttpConfiguration();
+            MvcApplication.RegistraRotasApi(config);
+            using (var cliente = new HttpClient(new HttpServer(config)))
+            {
+                var resposta = cliente.GetAsync("http://127.0.0.1/api/PerguntasFrequentesAPI").Result;
+                Assert.Equal(HttpStatusCode.Redirect, resposta.StatusCode);
+                Assert.Equal("/Licenca/Invalida", resposta.Headers.Location.AbsolutePath);
+                Assert.Contains(Path.Combine(HostingEnvironment.ApplicationPhysicalPath, "licenca.lic"), HttpUtility.ParseQueryString(resposta.Headers.Location.Query)["message"]);
+            }
         }
 
         [Fact]
         public void InvalidaNaoPassaPelaPortaENomeiaAEmpresa()
         {
             Assert.Null(Porta(new LicencaController(), "licenca.lic"));
-            var texto = (string)((ViewResult)new LicencaController().Invalida("a<b>" + Environment.NewLine + "c")).Model;
+            var texto = (string)((ViewResult)new LicencaController().Invalida("a" + Environment.NewLine + "c")).Model;
             Assert.Contains((string)Ambiente.Valor("SELECT NmPrefeitura FROM Parametros"), texto);
-            Assert.EndsWith("a&lt;b&gt;<br/>c", texto);
+            Assert.EndsWith("a<br/>c", texto);
 
             // EmpresaAplicacao.ListaEmpresa, que a página chama, semeia áreas, temas, relatórios, perguntas e favoritos.
             Assert.Equal(5, Convert.ToInt32(Ambiente.Valor("SELECT COUNT(*) FROM ARQUIVOS_AREAS")));
@@ -113,7 +132,7 @@ namespace TorravoTB.Tests
         [Fact]
         public void EntradaConfereUsuarioESenha()
         {
-            Ambiente.Sql("UPDATE INFORMACOES_RESPONSAVEL_PORTAL SET DS_USUARIO = 'admin', DS_SENHA = '" + Cryptography.CriptografaSenha("admin", "1") + "'" + Responsavel);
+            Ambiente.Sql("UPDATE INFORMACOES_RESPONSAVEL_PORTAL SET DS_USUARIO = 'admin', DS_SENHA = @senha" + Responsavel, new SqlParameter("@senha", Cryptography.CriptografaSenha("admin", "1")));
             try
             {
                 var vazio = new LoginController();

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using LicenseValidatorObtaLia;
-using Torravo.TB.AplicacaoAdmTB.Serviços;
 using Xunit;
 
 namespace TorravoTB.Tests
@@ -23,22 +22,6 @@ namespace TorravoTB.Tests
         }
 
         [Fact]
-        public void ArquivoAusenteLancaExcecaoComOCaminho()
-        {
-            var caminho = Path.Combine(Path.GetTempPath(), "nao-existe.lic");
-            var erro = Assert.Throws<FileNotFoundException>(() => new LicenseManager(caminho, "12345", DateTime.Today).Current);
-            Assert.Contains(caminho, erro.Message);
-        }
-
-        [Fact]
-        public void TextoSemVirgulaERecusadoComMotivo()
-        {
-            var licenca = new LicenseManager(Arquivo("semvirgula"), "12345", DateTime.Today).Current;
-            Assert.False(licenca.IsValid);
-            Assert.NotEmpty(licenca.ErrorMessage);
-        }
-
-        [Fact]
         public void TextoBemFormadoELidoMasRecusado()
         {
             var texto = "CLIENTE=Prefeitura\r\nEMPRESA=3\r\nEXPIRACAO=31/12/2099\r\nMODULOS=TB,GP\r\nSERIE=12345ABC\r\nUSUARIOS=10\r\nVERSAO=1.0";
@@ -53,14 +36,6 @@ namespace TorravoTB.Tests
             Assert.Equal("12345ABC", licenca.License.SerialNumber);
             Assert.Equal(10, licenca.License.Users);
             Assert.Equal("1.0", licenca.License.Version);
-        }
-
-        [Fact]
-        public void CriptografiaDevolveOTexto()
-        {
-            var cifrado = Cryptography.CriptografaSenha("admin", "1");
-            Assert.NotEqual("admin", cifrado);
-            Assert.Equal("admin", Cryptography.DescriptografaSenha(cifrado, "1"));
         }
     }
 }

@@ -64,7 +64,7 @@ namespace TorravoTB.Tests
             Assert.Null(No(arvore, "Comando_DadosAbertos"));
             Assert.Null(No(arvore, "SubComando_Licitacoes"));
 
-            Ambiente.Sql("INSERT INTO DBDESTINO (ID_DBDESTINO, NM_DBDESTINO, NM_PROPRIETARIO, ID_AREA, DT_ANOEXERCICIO) VALUES (9802, 'DW_LC131_LC_0', 'PREFEITURA TESTE', 2, 2024)");
+            Ambiente.RegistraBase(9802, "DW_LC131_LC_0", "PREFEITURA TESTE", 2, 2024);
             try
             {
                 Assert.NotNull(No(No(Arvore(), "Comando_Administracao"), "SubComando_Licitacoes"));
@@ -118,9 +118,7 @@ namespace TorravoTB.Tests
         public void BaseDePessoalGanhaSubcomandoECadeiaDeTelas()
         {
             Ambiente.CriaBase("DW_LC131_AP_0", "DW_LC131_AP");
-            Ambiente.Sql("INSERT INTO DBDESTINO (ID_DBDESTINO, NM_DBDESTINO, NM_PROPRIETARIO, ID_AREA, DT_ANOEXERCICIO) VALUES (9803, 'DW_LC131_AP_0', 'PREFEITURA TESTE', 1, 2024)");
-            Ambiente.Sql("INSERT INTO DBORIGEM (ID_DBORIGEM, NM_PROPRIETARIO, NM_DBORIGEM) VALUES (9803, 'PREFEITURA TESTE', 'GP_ORIGEM')");
-            Ambiente.Sql("INSERT INTO CONFIGDB (ID_DBDESTINO, ID_DBORIGEM) VALUES (9803, 9803)");
+            Ambiente.RegistraBase(9803, "DW_LC131_AP_0", "PREFEITURA TESTE", 1, 2024, "GP_ORIGEM");
             try
             {
                 RestauraPadrao();

@@ -96,14 +96,12 @@ namespace TorravoTB.Tests
         public void CodigosDaFolhaGravadosParaABaseDePessoal()
         {
             Ambiente.CriaBase("DW_LC131_AP_0", "DW_LC131_AP");
-            Ambiente.Sql("INSERT INTO DBDESTINO (ID_DBDESTINO, NM_DBDESTINO, NM_PROPRIETARIO, ID_AREA, DT_ANOEXERCICIO) VALUES (9801, 'DW_LC131_AP_0', 'PREFEITURA TESTE', 1, 2024)");
-            Ambiente.Sql("INSERT INTO DBORIGEM (ID_DBORIGEM, NM_PROPRIETARIO, NM_DBORIGEM) VALUES (9801, 'PREFEITURA TESTE', 'GP_ORIGEM')");
-            Ambiente.Sql("INSERT INTO CONFIGDB (ID_DBDESTINO, ID_DBORIGEM) VALUES (9801, 9801)");
+            Ambiente.RegistraBase(9801, "DW_LC131_AP_0", "PREFEITURA TESTE", 1, 2024, "GP_ORIGEM");
             // A UF da base de pessoal (SP) e a de uma base contábil (RJ): SP libera os dados abertos.
             Ambiente.Sql("DELETE FROM GP_Dim_Empresa INSERT INTO GP_Dim_Empresa (id_empresa, UF) VALUES (-1, 'XX') INSERT INTO GP_Dim_Empresa (id_empresa, UF) VALUES (1, 'SP')", "DW_LC131_AP_0");
             Ambiente.CriaBase("DW_LC131_FC_8", "DW_LC131_FC");
             Ambiente.Sql("DELETE FROM CP_Dim_Parametros INSERT INTO CP_Dim_Parametros VALUES ('RJ')", "DW_LC131_FC_8");
-            Ambiente.Sql("INSERT INTO DBDESTINO (ID_DBDESTINO, NM_DBDESTINO, NM_PROPRIETARIO, ID_AREA, DT_ANOEXERCICIO) VALUES (9802, 'DW_LC131_FC_8', 'PREFEITURA TESTE', 4, 2024)");
+            Ambiente.RegistraBase(9802, "DW_LC131_FC_8", "PREFEITURA TESTE", 4, 2024);
             try
             {
                 Assert.Equal(new[] { "SP", "RJ" }, new ParametrosPortalRepositorioADO().BuscarTodasSiglasEstado());

@@ -1,3 +1,4 @@
+using System.Data.SqlClient;
 using System.Linq;
 using Torravo.TB.Controllers;
 using Xunit;
@@ -43,7 +44,7 @@ namespace TorravoTB.Tests
             }
             finally
             {
-                Ambiente.Sql("DELETE FROM PERGUNTAS_FREQUENTES WHERE ID_PERGUNTAS_FREQUENTES = " + id);
+                Ambiente.Sql("DELETE FROM PERGUNTAS_FREQUENTES WHERE ID_PERGUNTAS_FREQUENTES = @id", new SqlParameter("@id", id));
             }
         }
 

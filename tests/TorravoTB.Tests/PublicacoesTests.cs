@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Web.Mvc;
@@ -34,7 +35,7 @@ namespace TorravoTB.Tests
 
         private static int TemaSemeado(string nome)
         {
-            return Convert.ToInt32(Ambiente.Valor("SELECT ID_TEMA FROM ARQUIVOS_TEMAS WHERE DS_NOME_TEMA = '" + nome + "'"));
+            return Convert.ToInt32(Ambiente.Valor("SELECT ID_TEMA FROM ARQUIVOS_TEMAS WHERE DS_NOME_TEMA = @nome", new SqlParameter("@nome", nome)));
         }
 
         private static Arquivos ArquivoListado(string nome)
@@ -108,7 +109,8 @@ namespace TorravoTB.Tests
             // não pode trazer a descrição do relatório de mesmo número de outro tema.
             var idTema = TemaSemeado("Contas Públicas (Financeira)");
             var relatorio = Lista<Util>(Controlador().RelatoriosEspecificos(idTema)).First();
-            var esperado = (string)Ambiente.Valor("SELECT DS_OBJETIVO FROM ARQUIVOS_RELATORIOS_ESPECIFICOS WHERE ID_TEMA = " + idTema + " AND ID_RELATORIO = " + relatorio.idRelatorioEspecifico);
+            var esperado = (string)Ambiente.Valor("SELECT DS_OBJETIVO FROM ARQUIVOS_RELATORIOS_ESPECIFICOS WHERE ID_TEMA = @tema AND ID_RELATORIO = @relatorio",
+                new SqlParameter("@tema", idTema), new SqlParameter("@relatorio", relatorio.idRelatorioEspecifico));
 
             var resultado = (JsonResult)Controlador().BuscarDescricaoRelatorio(relatorio.idRelatorioEspecifico, idTema);
             Assert.Equal(esperado, (string)resultado.Data.GetType().GetProperty("dsDiscricaoRelatorio").GetValue(resultado.Data));
@@ -118,7 +120,7 @@ namespace TorravoTB.Tests
             Controlador().Arquivos(arquivo, new Ambiente.ArquivoPostado(arquivo.ArquivoUpload, "rel"));
             var listado = ArquivoListado(arquivo.ArquivoUpload);
             Controlador().Arquivos(listado, null);
-            Assert.Equal(relatorio.nmRelatorioEspecifico, Ambiente.Valor("SELECT DS_NOME_REDUZIDO FROM ARQUIVOS_GERAIS WHERE ID_ARQUIVOS_GERAIS = " + listado.idArquivo));
+            Assert.Equal(relatorio.nmRelatorioEspecifico, Ambiente.Valor("SELECT DS_NOME_REDUZIDO FROM ARQUIVOS_GERAIS WHERE ID_ARQUIVOS_GERAIS = @id", new SqlParameter("@id", listado.idArquivo)));
             Controlador().ExcluirArquivo(listado.idArquivo);
         }
     }

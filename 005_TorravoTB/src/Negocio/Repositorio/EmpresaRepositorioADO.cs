@@ -23,20 +23,17 @@ namespace Torravo.TB.Negocio.Repositorio
             }
         }
 
-        /// <summary>
-        /// A única empresa: a que ListarNomeEmpresa lê de Parametros.
-        /// </summary>
+        #region Metodos [Sem Uso]
         public IEnumerable<Empresa> ListarTodos()
         {
-            return new List<Empresa> { ListarPorId(null) };
+            throw new NotImplementedException();
         }
 
         public Empresa ListarPorId(string id)
         {
-            return new Empresa { dsEmpresa = ListarNomeEmpresa() };
+            throw new NotImplementedException();
         }
 
-        #region Metodos [Sem Uso]
         public void Salvar(Empresa Entidade)
         {
             throw new NotImplementedException();
