@@ -24,7 +24,6 @@ sealed class ErrOut(SqlErr e) : Output { public SqlErr E = e; }
 sealed class EnvDb(string old, string now) : Output { public string Old = old, New = now; }
 
 sealed class AttentionEx : Exception;
-sealed class LoopEx(bool brk) : Exception { public bool Break = brk; }
 sealed class Cursor(SelectStatement q) { public SelectStatement Q = q; public List<object[]> Rows; public int Pos; }
 
 /// <summary>The data folder: one SQLite file per database, with side tables __columns (declared SQL Server types) and __ident (identity counters).</summary>
@@ -73,7 +72,7 @@ sealed partial class Session : IDisposable
     readonly Dictionary<string, string> attached = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, Cursor> cursors = new(StringComparer.OrdinalIgnoreCase);
     string identIns;
-    public object FetchStatus = -1L, RowCount = 0L, LastIdent;
+    public object FetchStatus = -1L;
     public bool NoCount;
     public readonly List<Output> Out = [];
     public Func<bool> Cancelled;
@@ -117,7 +116,6 @@ sealed partial class Session : IDisposable
     });
 
     public long NonQuery(string sql, List<object> args) => Sqlite(() => { using var c = Cmd(sql, args); return (long)c.ExecuteNonQuery(); });
-    object Scalar(string sql, params object[] args) => Query(sql, [.. args]).FirstOrDefault()?[0];
 
     static T Sqlite<T>(Func<T> f)
     {

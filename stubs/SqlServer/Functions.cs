@@ -40,7 +40,6 @@ static class Functions
         c.CreateFunction("tsql_upper", (object x) => N(x) == null ? null : TType.Str(x).ToUpperInvariant(), true);
         c.CreateFunction("tsql_lower", (object x) => N(x) == null ? null : TType.Str(x).ToLowerInvariant(), true);
         c.CreateFunction("tsql_right", (object x, long n) => N(x) == null ? null : TType.Str(x) is var s && s.Length <= n ? s : s[^(int)n..], true);
-        c.CreateFunction("tsql_newid", () => Guid.NewGuid().ToString().ToUpperInvariant());
     }
 
     /// <summary>T-SQL LIKE (%, _, [set], [^set], ESCAPE), case-insensitive, as a cached regex.</summary>

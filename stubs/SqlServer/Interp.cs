@@ -19,7 +19,7 @@ sealed partial class Session
             foreach (var st in script.Batches[i].Statements) Exec(st, i == 0 ? v : new Vars(), sql);
     }
 
-    void Done(long n, ushort cmd) { RowCount = n; Out.Add(new DoneOut(n, cmd, !NoCount)); }
+    void Done(long n, ushort cmd) { Out.Add(new DoneOut(n, cmd, !NoCount)); }
 
     object Eval(ScalarExpression e, Vars v, out TType t)
     {
@@ -47,7 +47,6 @@ sealed partial class Session
                     var outs = new List<OutCol>();
                     var assign = new List<string>();
                     var rows = Query(tx.Query(s.QueryExpression, outs, assign), tx.Args);
-                    RowCount = (long)rows.Count;
                     if (assign.Count == 0) { Out.Add(new ResultSet(outs, rows)); Done(rows.Count, Select); }
                     else foreach (var r in rows) for (int i = 0; i < assign.Count; i++) { var x = v[assign[i]]; x.V = x.T.Conv(r[i]); }
                 }
@@ -57,20 +56,18 @@ sealed partial class Session
                 try
                 {
                     var tx = new Tx(this, v);
-                    TableInfo ti;
                     var sql = st switch
                     {
-                        InsertStatement ins => tx.Insert(ins.InsertSpecification, out ti),
-                        UpdateStatement up => tx.Update(up.UpdateSpecification, out ti),
-                        _ => tx.Delete(((DeleteStatement)st).DeleteSpecification, out ti)
+                        InsertStatement ins => tx.Insert(ins.InsertSpecification),
+                        UpdateStatement up => tx.Update(up.UpdateSpecification),
+                        _ => tx.Delete(((DeleteStatement)st).DeleteSpecification)
                     };
                     var n = NonQuery(sql, tx.Args);
-                    if (cmd == Insert && ti.Ident != null && n > 0) LastIdent = Scalar($"SELECT cur FROM {Prefix(ti.Db)}__ident WHERE tbl = @p0", ti.Name);
                     Done(n, cmd);
                 }
                 catch (SqlErr e) when (e.Number is 515 or 544 or 2627 or 2628 or 8102) // statement-level errors: the batch goes on
                 {
-                    Out.Add(new ErrOut(e)); Out.Add(new DoneOut(0, cmd, false, true)); RowCount = 0L;
+                    Out.Add(new ErrOut(e)); Out.Add(new DoneOut(0, cmd, false, true));
                 }
                 break;
             case DeclareVariableStatement d:
@@ -94,14 +91,9 @@ sealed partial class Session
                 else if (i.ElseStatement != null) Exec(i.ElseStatement, v, text);
                 break;
             case WhileStatement w:
-                while (Test(w.Predicate, v))
-                    try { Exec(w.Statement, v, text); }
-                    catch (LoopEx l) { if (l.Break) break; }
+                while (Test(w.Predicate, v)) Exec(w.Statement, v, text);
                 break;
-            case BreakStatement: throw new LoopEx(true);
-            case ContinueStatement: throw new LoopEx(false);
             case BeginEndBlockStatement b: foreach (var x in b.StatementList.Statements) Exec(x, v, text); break;
-            case PrintStatement: break;
             case DeclareCursorStatement dc:
                 if (cursors.ContainsKey(dc.Name.Value)) throw new SqlErr(16915, $"A cursor with the name '{dc.Name.Value}' already exists.");
                 cursors[dc.Name.Value] = new Cursor(dc.CursorDefinition.Select);
@@ -206,9 +198,6 @@ sealed partial class Session
                     finally { Store.Invalidate(db == null || Eq(db, Db) ? Db : attached[db]); }
                 }
                 break;
-            case AlterTableAddTableElementStatement a when a.Definition.ColumnDefinitions.Count == 0
-                && a.Definition.TableConstraints.All(c => c is ForeignKeyConstraintDefinition or CheckConstraintDefinition): break; // not enforced
-            case AlterTableConstraintModificationStatement or CreateIndexStatement: break; // not needed by the stand-in
             default: throw new SqlErr(40000, $"The SQL Server stand-in does not support {st.GetType().Name}.");
         }
     }
@@ -232,11 +221,6 @@ sealed partial class Session
     void ExecStatement(ExecuteStatement ex, Vars v)
     {
         var spec = ex.ExecuteSpecification;
-        if (spec.ExecutableEntity is ExecutableStringList sl)
-        {
-            Run(string.Concat(sl.Strings.Select(x => TType.Str(Eval(x, v, out _)))), new Vars());
-            return;
-        }
         var pr = (ExecutableProcedureReference)spec.ExecutableEntity;
         var name = pr.ProcedureReference?.ProcedureReference?.Name.BaseIdentifier.Value;
         if (!Eq(name, "sp_executesql")) throw new SqlErr(2812, $"Could not find stored procedure '{name}'. (The SQL Server stand-in runs no stored procedures.)");

@@ -6,7 +6,7 @@ using Microsoft.SqlServer.TransactSql.ScriptDom;
 namespace SqlServerStandIn;
 
 sealed class OutCol(string name, TType t) { public string Name = name; public TType T = t; }
-/// <summary>A FROM source: a table (Info set) or a derived table, with its columns.</summary>
+/// <summary>A FROM source: a table, with its columns.</summary>
 sealed class Src { public string Alias, Table, Sql; public TableInfo Info; public List<OutCol> Cols; }
 sealed class Scope { public Scope Outer; public List<Src> Srcs = []; public List<OutCol> Outs; }
 
@@ -37,21 +37,8 @@ sealed class Tx(Session s, Vars v)
             case QueryParenthesisExpression p:
                 var inner = Query(p.QueryExpression, outs, assign);
                 return p.OrderByClause == null ? inner : Order($"SELECT * FROM ({inner})", p, outs);
-            case BinaryQueryExpression b:
-                var l = Member(b.FirstQueryExpression, outs);
-                var r = Member(b.SecondQueryExpression, []);
-                var op = b.BinaryQueryExpressionType switch
-                { BinaryQueryExpressionType.Union => b.All ? "UNION ALL" : "UNION", BinaryQueryExpressionType.Except => "EXCEPT", _ => "INTERSECT" };
-                return Order($"{l} {op} {r}", b, outs);
         }
         throw NotSupported(q);
-    }
-
-    string Member(QueryExpression q, List<OutCol> outs)
-    {
-        var sql = Query(q, outs);
-        return q is BinaryQueryExpression || q.OrderByClause != null || (q as QuerySpecification)?.TopRowFilter != null
-            ? $"SELECT * FROM ({sql})" : sql;
     }
 
     string Order(string sql, QueryExpression q, List<OutCol> outs)
@@ -135,15 +122,6 @@ sealed class Tx(Session s, Vars v)
                 var kind = j.QualifiedJoinType switch
                 { QualifiedJoinType.LeftOuter => "LEFT JOIN", QualifiedJoinType.RightOuter => "RIGHT JOIN", QualifiedJoinType.FullOuter => "FULL JOIN", _ => "JOIN" };
                 return $"{l} {kind} {r} ON {Pred(j.SearchCondition)}";
-            case UnqualifiedJoin u when u.UnqualifiedJoinType == UnqualifiedJoinType.CrossJoin:
-                return $"{Table(u.FirstTableReference)} CROSS JOIN {Table(u.SecondTableReference)}";
-            case QueryDerivedTable d:
-                var outs = new List<OutCol>();
-                var outer = sc; sc = outer.Outer; // a derived table does not see its sibling sources
-                string q;
-                try { q = d.Columns.Count > 0 ? throw NotSupported(d) : Query(d.QueryExpression, outs); } finally { sc = outer; }
-                sc.Srcs.Add(new Src { Alias = d.Alias.Value, Table = d.Alias.Value, Cols = outs });
-                return $"({q}) AS {Q(d.Alias.Value)}";
             case JoinParenthesisTableReference p: return "(" + Table(p.Join) + ")";
         }
         throw NotSupported(tr);
@@ -163,7 +141,7 @@ sealed class Tx(Session s, Vars v)
         {
             if (qual == null && scope.Outs != null && scope.Srcs.Count == 0 && scope.Outs.FirstOrDefault(o => Eq(o.Name, name)) is { } o0) { t = o0.T; return Q(o0.Name); }
             foreach (var x in scope.Srcs)
-                if (qual == null || Eq(x.Alias, qual) || (x.Info != null && Eq(x.Table, qual) && Eq(x.Alias, x.Table)))
+                if (qual == null || Eq(x.Alias, qual) || (Eq(x.Table, qual) && Eq(x.Alias, x.Table)))
                     if (x.Cols.FirstOrDefault(k => Eq(k.Name, name)) is { } col) { t = col.T; return $"{Q(x.Alias)}.{Q(col.Name)}"; }
             if (qual == null && scope.Outs?.FirstOrDefault(o => Eq(o.Name, name)) is { } o1) { t = o1.T; return Q(o1.Name); }
         }
@@ -231,8 +209,7 @@ sealed class Tx(Session s, Vars v)
             case GlobalVariableExpression g:
                 (object val, t) = g.Name.ToUpperInvariant() switch
                 {
-                    "@@FETCH_STATUS" => (s.FetchStatus, TType.Int), "@@ROWCOUNT" => (s.RowCount, TType.Int),
-                    "@@IDENTITY" => (s.LastIdent, new TType("NUMERIC", 0, 38, 0)), "@@ERROR" => ((object)0L, TType.Int),
+                    "@@FETCH_STATUS" => (s.FetchStatus, TType.Int),
                     _ => throw NotSupported(g)
                 };
                 return Param(val);
@@ -245,8 +222,6 @@ sealed class Tx(Session s, Vars v)
             case FunctionCall f: return Func(f, out t);
             case LeftFunctionCall lf: t = TType.VarChar; return $"substr({Expr(lf.Parameters[0], out _)}, 1, {Expr(lf.Parameters[1], out _)})";
             case RightFunctionCall rf: t = TType.VarChar; return $"tsql_right({Expr(rf.Parameters[0], out _)}, {Expr(rf.Parameters[1], out _)})";
-            case CastCall cc: return Cast(cc.Parameter, cc.DataType, out t);
-            case ConvertCall cv: return Cast(cv.Parameter, cv.DataType, out t);
             case SearchedCaseExpression sce:
                 var sb = new StringBuilder("CASE");
                 foreach (var w in sce.WhenClauses) { sb.Append($" WHEN {Pred(w.WhenExpression)} THEN {Expr(w.ThenExpression, out var tt)}"); t ??= tt; }
@@ -258,11 +233,6 @@ sealed class Tx(Session s, Vars v)
                 foreach (var w in sce2.WhenClauses) { sb2.Append($" WHEN {Coerced(w.WhenExpression, ti)} THEN {Expr(w.ThenExpression, out var tt)}"); t ??= tt; }
                 if (sce2.ElseExpression != null) { sb2.Append($" ELSE {Expr(sce2.ElseExpression, out var te)}"); t ??= te; }
                 return sb2 + " END";
-            case CoalesceExpression co:
-                var parts = new List<string>();
-                foreach (var x2 in co.Expressions) { parts.Add(Expr(x2, out var ty)); t ??= ty; }
-                return $"coalesce({string.Join(", ", parts)})";
-            case NullIfExpression ni: var a1 = Expr(ni.FirstExpression, out t); return $"nullif({a1}, {Coerced(ni.SecondExpression, t)})";
             case ScalarSubquery sq:
                 var outs = new List<OutCol>();
                 var qs = Query(sq.QueryExpression, outs);
@@ -271,15 +241,6 @@ sealed class Tx(Session s, Vars v)
             case ParameterlessCall { ParameterlessCallType: ParameterlessCallType.CurrentTimestamp }: t = TType.DateTime; return Now;
         }
         throw NotSupported(e);
-    }
-
-    string Cast(ScalarExpression p, DataTypeReference dt, out TType t)
-    {
-        t = TType.From(dt, true);
-        var x = Expr(p, out var from);
-        if (IsLiteral(p, out var val)) return Lit(t.Conv(val));
-        if (from?.Family == t.Family && t.Family != 1 && t.Name != "BIT") return x;
-        return $"tsql_conv({x}, '{t}')";
     }
 
     string Binary(BinaryExpression b, out TType t)
@@ -324,18 +285,10 @@ sealed class Tx(Session s, Vars v)
             case "SUBSTRING": sql = $"substr({A(0)}, {A(1)}, {A(2)})"; break;
             case "REPLACE": sql = $"replace({A(0)}, {A(1)}, {A(2)})"; break;
             case "CHARINDEX": t = TType.Int; sql = $"tsql_charindex({A(0)}, {A(1)}, {(a.Length > 2 ? a[2] : "1")})"; break;
-            case "GETDATE" or "SYSDATETIME": t = TType.DateTime; sql = Now; break;
+            case "SYSDATETIME": t = TType.DateTime; sql = Now; break;
             case "COUNT": t = TType.Int; sql = $"count({distinct}{A(0)})"; break;
             case "COUNT_BIG": t = TType.BigInt; sql = $"count({distinct}{A(0)})"; break;
-            case "SUM": t = t0?.IsInt == true ? (t0.Name == "BIGINT" ? TType.BigInt : TType.Int) : t0?.Family == 3 && t0.Name is "DECIMAL" or "NUMERIC" ? new("DECIMAL", 0, 38, t0.Scale) : t0;
-                sql = $"sum({distinct}{A(0)})"; break;
-            case "AVG": sql = t0?.Family == 2 ? $"CAST(avg({distinct}{A(0)}) AS INTEGER)" : $"avg({distinct}{A(0)})"; break;
-            case "MIN" or "MAX": sql = $"{n.ToLowerInvariant()}({distinct}{A(0)})"; break;
-            case "ABS": sql = $"abs({A(0)})"; break;
-            case "ROUND": sql = t0?.Family == 2 ? $"CAST(round({A(0)}, {A(1)}) AS INTEGER)" : $"round({A(0)}, {A(1)})"; break;
-            case "NEWID": t = new("UNIQUEIDENTIFIER"); sql = "tsql_newid()"; break;
-            case "DB_NAME": t = TType.NVarChar; sql = Lit(s.Db); break;
-            case "SCOPE_IDENTITY": t = new("NUMERIC", 0, 38, 0); sql = Param(s.LastIdent); break;
+            case "MAX": sql = $"{n.ToLowerInvariant()}({distinct}{A(0)})"; break;
             default: throw new SqlErr(195, $"'{f.FunctionName.Value}' is not a recognized built-in function name.");
         }
         return f.OverClause != null ? throw NotSupported(f.OverClause) : sql;
@@ -391,11 +344,10 @@ sealed class Tx(Session s, Vars v)
     }
 
     // ---------- DML ----------
-    public string Insert(InsertSpecification sp, out TableInfo ti)
+    public string Insert(InsertSpecification sp)
     {
         if (sp.OutputClause != null || sp.OutputIntoClause != null || sp.TopRowFilter != null) throw NotSupported(sp);
         var (sql, info) = s.Resolve((sp.Target as NamedTableReference ?? throw NotSupported(sp.Target)).SchemaObject);
-        ti = info;
         var cols = sp.Columns.Count > 0
             ? sp.Columns.Select(c => info.Col(c.MultiPartIdentifier.Identifiers[^1].Value) ?? throw new SqlErr(207, $"Invalid column name '{c.MultiPartIdentifier.Identifiers[^1].Value}'.")).ToList()
             : info.Cols.Where(c => !c.Ident).ToList();
@@ -408,7 +360,6 @@ sealed class Tx(Session s, Vars v)
         string src;
         switch (sp.InsertSource)
         {
-            case ValuesInsertSource vs when vs.IsDefaultValues: return $"INSERT INTO {sql} DEFAULT VALUES";
             case ValuesInsertSource vs:
                 src = "VALUES " + string.Join(", ", vs.RowValues.Select(rv => rv.ColumnValues.Count != cols.Count ? throw mismatch
                     : "(" + string.Join(", ", rv.ColumnValues.Select((c, i) => Coerced(c, cols[i].T))) + ")"));
@@ -434,11 +385,10 @@ sealed class Tx(Session s, Vars v)
 
     static string Where(string w) => w == null ? "" : " WHERE " + w;
 
-    public string Update(UpdateSpecification u, out TableInfo ti)
+    public string Update(UpdateSpecification u)
     {
         if (u.OutputClause != null || u.OutputIntoClause != null || u.TopRowFilter != null) throw NotSupported(u);
         var t = Target(u.Target, u.FromClause);
-        ti = t.Info;
         var sets = u.SetClauses.Select(c =>
         {
             var a = c as AssignmentSetClause ?? throw NotSupported(c);
@@ -453,11 +403,10 @@ sealed class Tx(Session s, Vars v)
         return $"UPDATE {t.Sql} AS {Q(t.Alias)} SET {string.Join(", ", sets)}{Where(where)}";
     }
 
-    public string Delete(DeleteSpecification d, out TableInfo ti)
+    public string Delete(DeleteSpecification d)
     {
         if (d.OutputClause != null || d.OutputIntoClause != null || d.TopRowFilter != null) throw NotSupported(d);
         var t = Target(d.Target, d.FromClause);
-        ti = t.Info;
         var where = d.WhereClause == null ? null : Pred(d.WhereClause.SearchCondition);
         sc = sc.Outer;
         return $"DELETE FROM {t.Sql} AS {Q(t.Alias)}{Where(where)}";

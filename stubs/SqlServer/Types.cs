@@ -32,25 +32,25 @@ sealed record TType(string Name, int Len = 0, int Prec = 0, int Scale = 0)
         var m = Regex.Match(s.Trim(), @"^\[?(\w+)\]?\s*(?:\(\s*(\w+)\s*(?:,\s*(\d+))?\s*\))?$");
         if (!m.Success) throw new SqlErr(2715, $"Column, parameter, or variable: Cannot find data type {s}.");
         var a = m.Groups[2].Value;
-        return Make(m.Groups[1].Value.ToUpperInvariant(), a == "" ? null : Eq(a, "max") ? -1 : int.Parse(a), m.Groups[3].Success ? int.Parse(m.Groups[3].Value) : 0, false);
+        return Make(m.Groups[1].Value.ToUpperInvariant(), a == "" ? null : Eq(a, "max") ? -1 : int.Parse(a), m.Groups[3].Success ? int.Parse(m.Groups[3].Value) : 0);
     }
 
-    public static TType From(DataTypeReference r, bool inCast = false)
+    public static TType From(DataTypeReference r)
     {
         if (r is not SqlDataTypeReference s) return Parse(r.Name.BaseIdentifier.Value);
         var ps = s.Parameters.Select(p => p is MaxLiteral ? -1 : int.Parse(p.Value)).ToList();
-        return Make(s.SqlDataTypeOption.ToString().ToUpperInvariant(), ps.Count > 0 ? ps[0] : null, ps.Count > 1 ? ps[1] : 0, inCast);
+        return Make(s.SqlDataTypeOption.ToString().ToUpperInvariant(), ps.Count > 0 ? ps[0] : null, ps.Count > 1 ? ps[1] : 0);
     }
 
     static bool Eq(string a, string b) => string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
 
-    static TType Make(string n, int? a, int b, bool inCast) => n switch
+    static TType Make(string n, int? a, int b) => n switch
     {
         "INT" or "INTEGER" => Int,
         "BIGINT" or "SMALLINT" or "TINYINT" or "BIT" or "DATE" or "MONEY" or "REAL" or "UNIQUEIDENTIFIER" => new(n),
         "DATETIME" or "SMALLDATETIME" or "DATETIME2" => DateTime,
         "SMALLMONEY" => new("MONEY"),
-        "CHAR" or "VARCHAR" or "NCHAR" or "NVARCHAR" or "BINARY" or "VARBINARY" => new(n, a ?? (inCast ? 30 : 1)),
+        "CHAR" or "VARCHAR" or "NCHAR" or "NVARCHAR" or "BINARY" or "VARBINARY" => new(n, a ?? 1),
         "TEXT" => new("VARCHAR", -1), "NTEXT" => new("NVARCHAR", -1), "IMAGE" => new("VARBINARY", -1), "SYSNAME" => new("NVARCHAR", 128),
         "DECIMAL" or "NUMERIC" => new(n, 0, a ?? 18, b),
         "FLOAT" => a is > 0 and <= 24 ? new("REAL") : Float,
@@ -78,7 +78,7 @@ sealed record TType(string Name, int Len = 0, int Prec = 0, int Scale = 0)
         byte[] b => "0x" + Convert.ToHexString(b), IFormattable f => f.ToString(null, Inv), _ => v.ToString()
     };
 
-    /// <summary>Converts a SQLite-form value to the SQLite form of this type, as SQL Server's implicit/explicit conversion would.</summary>
+    /// <summary>Converts a SQLite-form value to the SQLite form of this type, as SQL Server's implicit conversion would.</summary>
     public object Conv(object v, bool truncate = true)
     {
         if (v is null or DBNull) return null;
