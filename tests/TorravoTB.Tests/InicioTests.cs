@@ -168,6 +168,13 @@ namespace TorravoTB.Tests
         public void RecuperacaoMandaOLinkEVoltaOLoginAoPadrao()
         {
             Ambiente.Sql("UPDATE INFORMACOES_RESPONSAVEL_PORTAL SET DS_USUARIO = 'gestor', DS_SENHA = 'x', DS_SMTP = '127.0.0.1', NR_PORTA = '2525', B_USARCONEXAOSEGURASSL = 0" + Responsavel);
+            // Um pedido vencido, com o link que o e-mail teria mandado, é recusado.
+            var vencido = DateTime.Now.AddDays(-1);
+            vencido = vencido.AddTicks(-(vencido.Ticks % TimeSpan.TicksPerSecond));
+            var uidVencido = Guid.NewGuid().ToString();
+            Ambiente.Sql("INSERT INTO PedidoAlteracaoSenha (UID, DT_LIMITE_EXPIRACAO) VALUES (@uid, @limite)", new SqlParameter("@uid", uidVencido), new SqlParameter("@limite", vencido));
+            var vencidoRecusado = (ViewResult)new LoginController().RecuperarAcesso(uidVencido, Convert.ToString(vencido).Replace(' ', '_'));
+            Assert.Equal(TipoMensagem.AVISO_ALERTA, vencidoRecusado.TempData["tipoMensagem"]);
             Func<int> pedidos = () => Convert.ToInt32(Ambiente.Valor("SELECT COUNT(*) FROM PedidoAlteracaoSenha"));
             var antes = pedidos();
 

@@ -5,6 +5,7 @@ using System.Web.Script.Serialization;
 using Torravo.TB.AplicacaoAdmTB;
 using Torravo.TB.Controllers;
 using Torravo.TB.Modelo.Dominio;
+using Torravo.TB.Negocio.Repositorio;
 using Xunit;
 
 namespace TorravoTB.Tests
@@ -107,6 +108,10 @@ namespace TorravoTB.Tests
                 Assert.Equal("Publicações", No(arvore, "Comando_Publicacoes").text);
                 Assert.Equal("true", No(arvore, "Comando_Publicacoes").@checked);
                 Assert.Equal("Acesso à Informação", No(arvore, "Tela_AcessoInformacao").text);
+
+                // AtualizaCampoTela muda a aplicação que recebe, também num ConfiguracaoXML que ainda não listou.
+                var app = new ConfiguracaoesXmlADO().ListarTodos().Single();
+                Assert.Same(app, ConfiguracaoXMLConstructor.ConfiguracaoXMLADO(AppTools.buscaCaminhoMenuXML()).AtualizaCampoTela(app, "Titulo", "Tela_AcessoInformacao", "Lei de Acesso"));
             }
             finally
             {

@@ -1,6 +1,8 @@
 using System.Collections.Specialized;
 using System.Globalization;
+using System.IO;
 using System.Web.Mvc;
+using System.Xml.Serialization;
 using Torravo.TB.Controllers;
 using Torravo.TB.DominioAdmTB.Dominio;
 using Torravo.TB.Modelo.Dominio;
@@ -134,6 +136,12 @@ namespace TorravoTB.Tests
                 Assert.Equal("11", folha.TipoViculos[0].ServidoresEfetivos);
                 Assert.Equal("19", folha.TipoViculos[0].TipoAtoCessao);
                 Assert.Equal("0", folha.TipoViculos[0].ServidoresComissionados);
+
+                // Gravada em XML e lida de volta, a folha traz cada verba uma vez.
+                var xml = new XmlSerializer(typeof(ParametrosPortalFolha));
+                var texto = new StringWriter();
+                xml.Serialize(texto, folha);
+                Assert.Single(((ParametrosPortalFolha)xml.Deserialize(new StringReader(texto.ToString()))).VerbasDescontos);
             }
             finally
             {

@@ -32,10 +32,7 @@ namespace Torravo.TB.AplicacaoAdmTB
 
         public AplicacaoXML AtualizaCampoTela(AplicacaoXML app, string campo, string id, object valor)
         {
-            // Edits the copy cached by ListarTodos rather than the app argument, so ListarTodos
-            // must run first or the edit applies to null.
-            ContextoAplicacaoXML.Instance.AtualizaCampoTela(ref _aplicacao, campo, id, valor);
-            app = _aplicacao;
+            ContextoAplicacaoXML.Instance.AtualizaCampoTela(ref app, campo, id, valor);
             return app;
         }
         public AplicacaoXML AtualizaCampoComando(AplicacaoXML app, string campo, string id, object valor)
@@ -160,7 +157,7 @@ namespace Torravo.TB.AplicacaoAdmTB
 
         public IEnumerable<AplicacaoXML> ListarTodos()
         {
-            // Caches the first entry for AtualizaCampoTela, then reads the repository a second
+            // Caches the first entry in _aplicacao, then reads the repository a second
             // time for the result.
             _aplicacao = repositorio.ListarTodos().FirstOrDefault();
             return this.repositorio.ListarTodos();

@@ -35,8 +35,8 @@ namespace Torravo.TB.AplicacaoAdmTB {
 		/// </summary>
 		/// <returns>string</returns>
 		public string  ListaEmpresa(){
-			// NmPrefeitura is read before seeding starts, because InsereDadosArquivos assigns a
-			// new Contexto to the same Conexao field.
+			// NmPrefeitura is read before seeding starts, because loadArquivoXML (called by
+			// InsereDadosArquivos) assigns a new Contexto to the same Conexao field.
 			string sRetorno = string.Empty;
 			using (Conexao = new Contexto()){
                 string sQuery = "SELECT NmPrefeitura FROM Parametros " ; 
@@ -98,14 +98,13 @@ namespace Torravo.TB.AplicacaoAdmTB {
 		/// </summary>
 		private void InsereDadosArquivos()
 		{
-			// This using assigns the shared Conexao field. When it ends, the field holds a
-			// disposed context, including for the caller ListaEmpresa.
-			using (Conexao = new Contexto()){
+			// Every check and insert below runs on this one context, which the using closes.
+			using (var contexto = new Contexto()){
 			string sQuery = "SELECT * FROM ARQUIVOS_AREAS";
 			// An empty ARQUIVOS_AREAS table is treated as a fresh database. In that case the full
 			// default set is inserted and the method returns early, skipping the upgrade checks
 			// further down.
-			if(!new Contexto().ExecutaDr(sQuery).HasRows)
+			if(contexto.RetornaQuantidade(sQuery) == 0)
 			{
                     // All the statements are appended into one batch without separators. T-SQL
                     // accepts consecutive statements, so the whole string is sent as a single
@@ -362,8 +361,7 @@ namespace Torravo.TB.AplicacaoAdmTB {
 					sQuery += "insert into MENU_FAVORITOS values('Tela_ConsultaSalarioColaboradorFiltro', 'Salário Colaborador Contratação Pessoal Covid - Calamidade Pública', '/index.asp?acao=4&item=93&visao=0')";
 					sQuery += "insert into MENU_FAVORITOS values('Tela_MovimentacaoDiariaFiltro', 'Movimentações Diárias Covid - Calamidade Pública', '/index.asp?acao=3&item=92')";
 
-					// The seed batch runs on a separate Contexto, not on Conexao.
-					new Contexto().ExecutaDr(sQuery);
+					contexto.Executa(sQuery);
 
 					// Themes 500 and 700 need fixed ID_TEMA values, which requires
 					// IDENTITY_INSERT. Only one table per session can have it ON, so it is turned
@@ -372,13 +370,13 @@ namespace Torravo.TB.AplicacaoAdmTB {
 					sQuery +="INSERT INTO [dbo].[ARQUIVOS_TEMAS] ([CD_TEMA_PADRAO_MENU],[ID_AREA],[DS_NOME_TEMA],[DS_DESCRICAO_TEMA],[IN_ATIVO],[IN_TEMA_PADRAO],[ID_TEMA]) VALUES (500, 0, 'Calamidade Pública', 'Publicações referentes a calamidades em geral', 1, 'S', 500) ";
 					sQuery +="SET IDENTITY_INSERT  MASTER_DW..ARQUIVOS_TEMAS OFF ";
 
-					new Contexto().ExecutaDr(sQuery);
+					contexto.Executa(sQuery);
 
 					sQuery = "SET IDENTITY_INSERT  MASTER_DW..ARQUIVOS_TEMAS ON ";
 					sQuery += "INSERT INTO [dbo].[ARQUIVOS_TEMAS] ([CD_TEMA_PADRAO_MENU],[ID_AREA],[DS_NOME_TEMA],[DS_DESCRICAO_TEMA],[IN_ATIVO],[IN_TEMA_PADRAO],[ID_TEMA]) VALUES (700, 4, 'Plano de Ação do Decreto 10.540/2020', 'Publicações referentes ao Plano de Ação do Decreto 10.540/2020.', 1, 'S', 700) ";
 					sQuery += "SET IDENTITY_INSERT  MASTER_DW..ARQUIVOS_TEMAS OFF ";
 
-					new Contexto().ExecutaDr(sQuery);
+					contexto.Executa(sQuery);
 					// The upgrade checks below are skipped after a fresh seed, since the seed
 					// already includes all of their rows.
 					return;
@@ -386,9 +384,7 @@ namespace Torravo.TB.AplicacaoAdmTB {
 
             // Verifica se já existem dados na tabela PAR_FOL_PAG_GES_PES
             sQuery = "SELECT * FROM [MASTER_DW].[dbo].[PAR_FOL_PAG_GES_PES] ";
-            // This query uses Conexao rather than a new Contexto, so it runs on the connection
-            // opened by this method's using.
-            if (!Conexao.ExecutaDr(sQuery).HasRows)
+            if (contexto.RetornaQuantidade(sQuery) == 0)
             {
                 // Default portal parameters are written only when the payroll parameter table is
                 // still empty.
@@ -401,12 +397,12 @@ namespace Torravo.TB.AplicacaoAdmTB {
 			// Report 26 of theme 1 is not part of the original seed on older installs, so it is
 			// added here if missing.
 			sQuery += " WHERE ID_AREA = 4 AND ID_TEMA = 1 AND ID_RELATORIO = 26 ";
-			if (!new Contexto().ExecutaDr(sQuery).HasRows)
+			if (contexto.RetornaQuantidade(sQuery) == 0)
 			{
 				sQuery = String.Empty;
 				sQuery += "INSERT INTO [dbo].[ARQUIVOS_RELATORIOS_ESPECIFICOS] ([ID_AREA], [ID_TEMA], [ID_RELATORIO], [DS_RELATORIO], [DS_OBJETIVO], [IN_RELATORIO_PADRAO]) ";
 				sQuery += "VALUES (4, 1 ,26 ,'Relatório Comparativo das Peças de Planejamento','Este relatório tem a finalidade de efetuar um comparativo entre o planejamento efetuado e execução orçamentária das ações governamentais',1) ";
-				new Contexto().ExecutaDr(sQuery);
+				contexto.Executa(sQuery);
 			}
 			
 			// Insere a Tema Lei de Acesso a informação se ele ainda nao estiver na base de dados
@@ -414,59 +410,59 @@ namespace Torravo.TB.AplicacaoAdmTB {
 			// Themes are matched by exact name. A renamed theme is not found, and a second copy is
 			// inserted.
 			sQuery = "SELECT * FROM ARQUIVOS_TEMAS where DS_NOME_TEMA = 'Acompanhamento da Lei de Acesso à Informação'";
-			if (!new Contexto().ExecutaDr(sQuery).HasRows)
+			if (contexto.RetornaQuantidade(sQuery) == 0)
 			{
                 sQuery = String.Empty;
                 // The new code is one more than the highest CD_TEMA_PADRAO_MENU. For example, with
                 // a maximum of 11 it gets 12. On an empty table MAX returns NULL, so the code
                 // becomes NULL.
                 sQuery += "INSERT INTO [dbo].[ARQUIVOS_TEMAS] ([ID_AREA],[CD_TEMA_PADRAO_MENU],[DS_NOME_TEMA],[DS_DESCRICAO_TEMA],[IN_ATIVO],[IN_TEMA_PADRAO]) VALUES (4, (SELECT MAX(CD_TEMA_PADRAO_MENU) + 1 AS CD_TEMA FROM [MASTER_DW].[dbo].[ARQUIVOS_TEMAS]), 'Acompanhamento da Lei de Acesso à Informação', 'Estatísticas e dados gerais referentes ao acompanhamento da Lei de Acesso à Informação.', 1, 'S'); ";
-				new Contexto().ExecutaDr(sQuery);
+				contexto.Executa(sQuery);
             }
 
             // Insere a Tema Relatorios de Gestão (Prestação de Contas) se ele ainda nao estiver na base de dados
             sQuery = String.Empty;
             sQuery = "SELECT * FROM ARQUIVOS_TEMAS where DS_NOME_TEMA = 'Relatórios de Gestão ( Prestação de Contas )'";
-            if (!new Contexto().ExecutaDr(sQuery).HasRows)
+            if (contexto.RetornaQuantidade(sQuery) == 0)
             {
                 sQuery = String.Empty;
                 sQuery += "INSERT INTO [dbo].[ARQUIVOS_TEMAS] ([ID_AREA],[CD_TEMA_PADRAO_MENU],[DS_NOME_TEMA],[DS_DESCRICAO_TEMA],[IN_ATIVO],[IN_TEMA_PADRAO]) VALUES (4, (SELECT MAX(CD_TEMA_PADRAO_MENU) + 1 AS CD_TEMA FROM [MASTER_DW].[dbo].[ARQUIVOS_TEMAS]), 'Relatórios de Gestão ( Prestação de Contas )', 'Relatórios ou pareceres de Prestação de Contas encaminhados ou recebidos das entidades de controle.', 1, 'S') ";
-                new Contexto().ExecutaDr(sQuery);
+                contexto.Executa(sQuery);
             }
 
 			sQuery = String.Empty;
 			// Theme 500 is found by area 0 and menu code 500. It is then inserted with the same
 			// ID_TEMA, which is why IDENTITY_INSERT is needed.
 			sQuery = "SELECT * FROM [ARQUIVOS_TEMAS] WHERE [ID_AREA] = 0 AND [CD_TEMA_PADRAO_MENU] = 500 ";
-			if (!new Contexto().ExecutaDr(sQuery).HasRows)
+			if (contexto.RetornaQuantidade(sQuery) == 0)
 			{
 				sQuery = "SET IDENTITY_INSERT  MASTER_DW..ARQUIVOS_TEMAS ON ";
 				sQuery += "INSERT INTO [dbo].[ARQUIVOS_TEMAS] ([CD_TEMA_PADRAO_MENU],[ID_AREA],[DS_NOME_TEMA],[DS_DESCRICAO_TEMA],[IN_ATIVO],[IN_TEMA_PADRAO],[ID_TEMA]) VALUES (500, 0, 'Calamidade Pública', 'Publicações referentes a calamidades em geral', 1, 'S', 500) ";
 				sQuery += "SET IDENTITY_INSERT  MASTER_DW..ARQUIVOS_TEMAS OFF ";
-				new Contexto().ExecutaDr(sQuery);
+				contexto.Executa(sQuery);
 			}
 
 			sQuery = String.Empty;
 			// This works the same way for theme 700 in area 4.
 			sQuery = "SELECT * FROM [ARQUIVOS_TEMAS] WHERE [ID_AREA] = 4 AND [CD_TEMA_PADRAO_MENU] = 700 ";
-			if (!new Contexto().ExecutaDr(sQuery).HasRows)
+			if (contexto.RetornaQuantidade(sQuery) == 0)
 			{
 				sQuery = "SET IDENTITY_INSERT  MASTER_DW..ARQUIVOS_TEMAS ON ";
 				sQuery += "INSERT INTO [dbo].[ARQUIVOS_TEMAS] ([CD_TEMA_PADRAO_MENU],[ID_AREA],[DS_NOME_TEMA],[DS_DESCRICAO_TEMA],[IN_ATIVO],[IN_TEMA_PADRAO],[ID_TEMA]) VALUES (700, 4, 'Plano de Ação do Decreto 10.540/2020', 'Publicações referentes ao Plano de Ação do Decreto 10.540/2020.', 1, 'S', 700) ";
 				sQuery += "SET IDENTITY_INSERT  MASTER_DW..ARQUIVOS_TEMAS OFF ";
-				new Contexto().ExecutaDr(sQuery);
+				contexto.Executa(sQuery);
 			}
 
             sQuery = String.Empty;
             // This update runs on every call with no condition, rewriting the stored answer each
             // time.
             sQuery = "UPDATE PERGUNTAS_FREQUENTES SET ds_resposta = 'Sim. Para melhorar o entendimento dos dados exigidos pela Lei Complementar 131/2009. O portal exibe informações complementares de processos licitatórios realizados e em andamento, instrumentos contratuais celebrados, transferências financeiras entre entidades da mesma esfera de governo, valores da folha de pagamento, relação dos servidores, relação de bens patrimoniais, movimentação do estoque, informações organizacionais e publicação de documentos' WHERE ds_pergunta = 'Existem informações adicionais?' ";
-            new Contexto().ExecutaDr(sQuery);
+            contexto.Executa(sQuery);
 
             // Only Tela_PedidosInformacao is checked. When it is missing, the whole list below is
             // inserted, whether or not the other codes already exist.
             string sQueryFavoritos = " SELECT * FROM MENU_FAVORITOS where cd_codigo = 'Tela_PedidosInformacao'";
-            if (!new Contexto().ExecutaDr(sQueryFavoritos).HasRows)
+            if (contexto.RetornaQuantidade(sQueryFavoritos) == 0)
             {
                 sQueryFavoritos = String.Empty;
                 // inserer novo menu favoritos
@@ -520,12 +516,12 @@ namespace Torravo.TB.AplicacaoAdmTB {
                 sQueryFavoritos += "insert into MENU_FAVORITOS values('Tela_ReceitasXDespesasFiltro', 'Receita x Despesa Covid - Calamidade Pública', '/index.asp?acao=3&item=95&visao=0')";
                 sQueryFavoritos += "insert into MENU_FAVORITOS values('Tela_ConsultaSalarioColaboradorFiltro', 'Salário Colaborador Contratação Pessoal Covid - Calamidade Pública', '/index.asp?acao=4&item=93&visao=0')";
                 sQueryFavoritos += "insert into MENU_FAVORITOS values('Tela_MovimentacaoDiariaFiltro', 'Movimentações Diárias Covid - Calamidade Pública', '/index.asp?acao=3&item=92')";
-                new Contexto().ExecutaDr(sQueryFavoritos);
+                contexto.Executa(sQueryFavoritos);
             }
 
             // Preenche os objetivos dos relatórios especificos que estiverem sem descrição
             string sQueryObjetivos = " Select * from ARQUIVOS_RELATORIOS_ESPECIFICOS where ID_RELATORIOS_ESPECIFICOS = 13 and DS_OBJETIVO = ''";
-            if (new Contexto().ExecutaDr(sQueryObjetivos).HasRows)
+            if (contexto.RetornaQuantidade(sQueryObjetivos) > 0)
             {
                 sQueryObjetivos = String.Empty;
                 // These statements are concatenated without spaces. Each one ends with a number
@@ -544,7 +540,7 @@ namespace Torravo.TB.AplicacaoAdmTB {
                 sQueryObjetivos += "UPDATE ARQUIVOS_RELATORIOS_ESPECIFICOS set DS_OBJETIVO = 'Apresentar para cada programa a unidade responsável pelo seu acompanhamento, a especificação do seu objetivo, a justificativa para a sua implementação, as metas a serem atingidas e a estimativa do seu custo total em valores correntes.' where ID_RELATORIOS_ESPECIFICOS = 23";
                 sQueryObjetivos += "UPDATE ARQUIVOS_RELATORIOS_ESPECIFICOS set DS_OBJETIVO = 'Apresentar por unidade quais os programas pertencem a ela, especificando quais ações serão desenvolvidas.' where ID_RELATORIOS_ESPECIFICOS = 24";
                 sQueryObjetivos += "UPDATE ARQUIVOS_RELATORIOS_ESPECIFICOS set DS_OBJETIVO = 'Apresentar qual a estrutura definida pela entidade demonstrando os órgãos, as unidades orçamentárias e eventuais unidades executoras para o PPA atual.' where ID_RELATORIOS_ESPECIFICOS = 25";
-                new Contexto().ExecutaDr(sQueryObjetivos);
+                contexto.Executa(sQueryObjetivos);
             }
 
         }

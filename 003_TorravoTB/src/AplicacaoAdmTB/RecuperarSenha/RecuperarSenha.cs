@@ -63,6 +63,11 @@ namespace Torravo.TB.AplicacaoAdmTB.RecuperarSenha
             {
                 return false;
             }
+            finally
+            {
+                smtpClient.Dispose();
+                mailMessage.Dispose();
+            }
             
 
         }
@@ -99,7 +104,7 @@ namespace Torravo.TB.AplicacaoAdmTB.RecuperarSenha
 
                 foreach (var guidIn in li)
                 {
-                    if(guidIn.DataLimite == dataValidade)
+                    if(guidIn.DataLimite == dataValidade && guidIn.DataLimite >= _dateTimeService)
                     {
                         if(guidIn.UID == guid)
                         {

@@ -117,7 +117,7 @@ namespace Torravo.TB.Modelo.Dominio
         /// Limited to 20 characters.
         /// </summary>
         [Display(Name = "Nome do Responsável")]
-        [StringLength(20, ErrorMessage = "O campo Horário de Atendimento, permite no máximo 20 caracteres!")]
+        [StringLength(20, ErrorMessage = "O campo Nome do Responsável, permite no máximo 20 caracteres!")]
         public string dsResponsavelNome { get; set; }
 
         [Display(Name = "Telefone do Responsável")]

@@ -7,10 +7,7 @@ namespace Torravo.TB.Modelo.Dominio
     /// </summary>
     public class ParametrosPortalFolha
     {
-        /// <summary>
-        /// A public field, so XmlSerializer emits it alongside VerbasDescontos.
-        /// </summary>
-        public List<VerbasDesconto> _VerbasDescontos;
+        private List<VerbasDesconto> _VerbasDescontos;
         
         private List<TipoVinculo> _TipoViculos;
 
