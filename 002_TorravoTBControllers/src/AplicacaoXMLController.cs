@@ -322,12 +322,14 @@ namespace Torravo.TB.Controllers
             }
             return aplicacao;
         }
+        [HttpPost]
         public ActionResult RestaurarValoresPadroes()
         {
             appConfiguracaoXML.RestauraConfiguracoes();
             return RedirectToAction("MenusAplicacaoXML", "AplicacaoXML");
         }
 
+        [HttpPost]
         public ActionResult RestaurarValoresParametrosMenu()
         {
             appConfiguracaoXML.RestauraConfiguracoesParametrosMenu();
@@ -344,6 +346,7 @@ namespace Torravo.TB.Controllers
             string mensagem = string.Empty;
             var field_null = string.Empty;
             string message_null = string.Empty;
+            TipoMensagem tipo = TipoMensagem.AVISO_SUCESSO;
 
             if (aplicacao.jsonRep != null)
             {
@@ -371,7 +374,7 @@ namespace Torravo.TB.Controllers
                     //coloca valor 0 no parametro de DW para obrigatoriedade da rotina de atualizar DW
                     var strSql = string.Empty;
                     strSql += "UPDATE [MASTER_DW].[dbo].[Parametros] SET ckAtualiza = '0' ";
-                    SqlDataReader drSql = new Negocio.Conexao.Contexto().ExecutaDr(strSql);
+                    using (var contexto = new Negocio.Conexao.Contexto()) contexto.Executa(strSql);
 
                     // validacao de campos nulos obrigatorios do servidor efetivo
                     var validationArray = appAplicacao.Comandos.Where(i => i.Codigo.Equals("Comando_GestaoPessoas")).FirstOrDefault().SubComandos.Where(com => com.Codigo.Equals("Comando_ServidoresEfetivos")).FirstOrDefault();
@@ -436,14 +439,15 @@ namespace Torravo.TB.Controllers
                         message_null = "Atenção, para serem consultados os Tipos de Vinculo da Empresa e os Tipos de Atos Legais, os seguintes campos devem conter valores diferente de ZERO : ";
                         message_null += field_null;
                         message_null += "se não existirem valores para serem informados, então os campos devem permanecer com valor igual a ZERO ";
-                        
+                        tipo = TipoMensagem.AVISO_ALERTA;
                     }
 
-                    mensagem = "Registro salvo com sucesso!";
+                    mensagem = string.IsNullOrEmpty(message_null) ? "Registro salvo com sucesso!" : "Registro salvo com sucesso! " + message_null;
                 }
                 catch (Exception)
                 {
                     mensagem = "Erro ao salvar o registro!";
+                    tipo = TipoMensagem.AVISO_ERRO;
                 }
             }
             else
@@ -451,7 +455,7 @@ namespace Torravo.TB.Controllers
                 mensagem = null;
             }
             TempData["mensagem"] = mensagem;
-            return RedirectToAction("MenusAplicacaoXML", "AplicacaoXML").ComMensagem(mensagem, TipoMensagem.AVISO_SUCESSO);
+            return RedirectToAction("MenusAplicacaoXML", "AplicacaoXML").ComMensagem(mensagem, tipo);
         }
     }
 }

@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using System.Web.Mvc;
 using Torravo.TB.Modelo.Dominio;
 using System.Web;
@@ -12,6 +14,7 @@ namespace Torravo.TB.Controllers
     public class EntidadesCController : Controller
     {
         private readonly EntidadesAplicacao appEntidades;
+        private const string ExtensoesAceitas = "gif, jpg, jpeg, png, bmp";
         public EntidadesCController()
         {
             appEntidades = Torravo.TB.AplicacaoAdmTB.EntidadesAplicacaoConstrutor.EntidadeAplicacaoADO();
@@ -27,10 +30,15 @@ namespace Torravo.TB.Controllers
         public ActionResult Entidades(Entidade entidade, HttpPostedFileBase arquivoFile)
         {
             string mensagem = string.Empty;
+            TipoMensagem tipo = TipoMensagem.AVISO_SUCESSO;
             if (!string.IsNullOrEmpty(entidade.dsEntidadeNome))
             {
                 if (!string.IsNullOrEmpty(entidade.dsEnderecoExternoOrganizacional))
                 {
+                    if (arquivoFile != null && !ValidaExtensão(arquivoFile.FileName))
+                    {
+                        return RedirectToAction("", "EntidadesC/Entidades").ComMensagem(("Tipo de arquivo inválido. Extensões permitidas: " + ExtensoesAceitas), TipoMensagem.AVISO_ERRO);
+                    }
                     copiaArquivo(arquivoFile);
                 }
 
@@ -40,8 +48,9 @@ namespace Torravo.TB.Controllers
             else
             {
                 mensagem = "Erro ao salvar o registro!";
+                tipo = TipoMensagem.AVISO_ERRO;
             }
-            return RedirectToAction("", "EntidadesC/Entidades").ComMensagemDeSucesso(mensagem);
+            return RedirectToAction("", "EntidadesC/Entidades").ComMensagem(mensagem, tipo);
         }
 
         [HttpGet]
@@ -57,7 +66,7 @@ namespace Torravo.TB.Controllers
         public JsonResult BuscarEntidades(int idArea, int anoExercicio)
         {
             var appEntidades = PublicacoesAplicacaoConstrutor.ArquivosRepositorioADO();
-            var anoExercicios = appEntidades.ListarEntidades(4, anoExercicio);
+            var anoExercicios = appEntidades.ListarEntidades(idArea, anoExercicio);
             JsonConvert.SerializeObject(anoExercicios);
             return Json(anoExercicios, JsonRequestBehavior.AllowGet);
         }
@@ -66,11 +75,12 @@ namespace Torravo.TB.Controllers
         public JsonResult BuscarUnidadesGestoras(int idArea, string database, int anoVigencia)
         {
             var appEntidades = PublicacoesAplicacaoConstrutor.ArquivosRepositorioADO();
-            var anoExercicios = appEntidades.ListarUnidadesGestoras(4, database, anoVigencia);
+            var anoExercicios = appEntidades.ListarUnidadesGestoras(idArea, database, anoVigencia);
             JsonConvert.SerializeObject(anoExercicios);
             return Json(anoExercicios, JsonRequestBehavior.AllowGet);
         }
 
+        [HttpPost]
         public ActionResult Excluir(string idEstruturaOrganizacional)
         {
             appEntidades.Excluir(idEstruturaOrganizacional);
@@ -87,6 +97,12 @@ namespace Torravo.TB.Controllers
                     file.SaveAs(caminho);
                 }
             }
+        }
+
+        private bool ValidaExtensão(string nomeArquivo)
+        {
+            var extensao = Path.GetExtension(nomeArquivo).TrimStart('.').ToLower();
+            return ExtensoesAceitas.Split(new[] { ", " }, StringSplitOptions.None).Contains(extensao);
         }
     }
 }

@@ -71,6 +71,7 @@ namespace Torravo.TB.Controllers
 
             return Json(data, JsonRequestBehavior.AllowGet);
         }
+        [HttpPost]
         public void ExcluirTema(string idTema)
         {
             PublicacoesAplicacao appPub = PublicacoesAplicacaoConstrutor.TemasRepositorioADO();
@@ -167,6 +168,10 @@ namespace Torravo.TB.Controllers
                 {
                     IEnumerable<Arquivos> arquivosDB = appArq.ListarArquivosPorId(arquivo.idArquivo);
                     Arquivos arquivosDBaux = arquivosDB.FirstOrDefault(i => i.idArquivo == arquivo.idArquivo);
+                    if (arquivosDBaux == null)
+                    {
+                        return RedirectToAction("Arquivos").ComMensagem("Erro ao salvar o registro!", TipoMensagem.AVISO_ERRO);
+                    }
 
                     if (arquivosDBaux.ArquivoUpload != arquivo.ArquivoUpload)
                     {

@@ -45,6 +45,7 @@ namespace Torravo.TB.Controllers
         public ActionResult ResponsavelPortal(Responsavel responsavel)
         {
             string msg = string.Empty;
+            TipoMensagem tipo = TipoMensagem.AVISO_SUCESSO;
 
             int idInformacoesResponsavelPortal = responsavel.idInformacoesResponsavelPortal;
             if (ModelState.IsValid)
@@ -58,13 +59,14 @@ namespace Torravo.TB.Controllers
                 catch
                 {
                     msg = "Erro ao salvar o registro!";
+                    tipo = TipoMensagem.AVISO_ERRO;
                 }
             }
             else
             {
                 msg = null;
             }
-            return View().ComMensagemDeSucesso(msg);
+            return View().ComMensagem(msg, tipo);
         }
 
     }

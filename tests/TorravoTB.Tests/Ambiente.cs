@@ -47,12 +47,18 @@ namespace TorravoTB.Tests
             return pasta.FullName;
         }
 
-        public static T Prepara<T>(T controlador, NameValueCollection form = null) where T : Controller
+        public static T Prepara<T>(T controlador, NameValueCollection form = null, string verbo = "POST") where T : Controller
         {
-            var contexto = new ContextoHttp(form ?? new NameValueCollection());
+            var contexto = new ContextoHttp(form ?? new NameValueCollection(), verbo);
             controlador.ControllerContext = new ControllerContext(contexto, new RouteData(), controlador);
             controlador.Url = new UrlHelper(new RequestContext(contexto, new RouteData()), RouteTable.Routes);
             return controlador;
+        }
+
+        /// <summary>A ação que o MVC escolhe para o verbo da requisição; null: nenhuma (404).</summary>
+        public static ActionDescriptor AcaoEscolhida(Controller controlador, string acao)
+        {
+            return new ReflectedControllerDescriptor(controlador.GetType()).FindAction(controlador.ControllerContext, acao);
         }
 
         public static string Caminho(string virtual_)
@@ -133,7 +139,7 @@ namespace TorravoTB.Tests
             private readonly Servidor _servidor = new Servidor();
             private readonly System.Collections.IDictionary _itens = new System.Collections.Hashtable();
 
-            public ContextoHttp(NameValueCollection form) { _requisicao = new Requisicao(form); }
+            public ContextoHttp(NameValueCollection form, string verbo) { _requisicao = new Requisicao(form, verbo); }
             public override HttpRequestBase Request { get { return _requisicao; } }
             public override HttpServerUtilityBase Server { get { return _servidor; } }
             public override System.Collections.IDictionary Items { get { return _itens; } }
@@ -143,12 +149,14 @@ namespace TorravoTB.Tests
         private class Requisicao : HttpRequestBase
         {
             private readonly NameValueCollection _form;
-            public Requisicao(NameValueCollection form) { _form = form; }
+            private readonly string _verbo;
+            public Requisicao(NameValueCollection form, string verbo) { _form = form; _verbo = verbo; }
             public override NameValueCollection Form { get { return _form; } }
             public override NameValueCollection QueryString { get { return new NameValueCollection(); } }
             public override string ApplicationPath { get { return "/"; } }
             public override Uri Url { get { return new Uri("http://127.0.0.1/"); } }
-            public override string HttpMethod { get { return "POST"; } }
+            public override string HttpMethod { get { return _verbo; } }
+            public override NameValueCollection Headers { get { return new NameValueCollection(); } }
             public override NameValueCollection ServerVariables { get { return new NameValueCollection(); } }
         }
 

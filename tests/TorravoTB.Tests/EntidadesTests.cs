@@ -60,6 +60,22 @@ namespace TorravoTB.Tests
         }
 
         [Fact]
+        public void EstruturaQueNaoEImagemRecusadaSemGravar()
+        {
+            var controlador = Ambiente.Prepara(new EntidadesCController());
+            Directory.CreateDirectory(Ambiente.Caminho("/pronimtb/Imagens"));
+            var antes = new EntidadesAPIController().Get().Count();
+
+            var resultado = controlador.Entidades(new Entidade { dsEntidadeNome = "Câmara com Página", dsEnderecoExternoOrganizacional = "organograma7.html" },
+                                                  new Ambiente.ArquivoPostado("organograma7.html", "organograma"));
+
+            Assert.False(File.Exists(Ambiente.Caminho("/pronimtb/Imagens/organograma7.html")));
+            Assert.Equal(antes, new EntidadesAPIController().Get().Count());
+            try { resultado.ExecuteResult(controlador.ControllerContext); } catch (Exception) { }
+            Assert.Equal(TipoMensagem.AVISO_ERRO, controlador.TempData["tipoMensagem"]);
+        }
+
+        [Fact]
         public void SeletoresDeAnoEntidadeEUnidadeLeemABaseDoDW()
         {
             // Uma base contábil (área 4) do ano 2031, agendada, com duas unidades gestoras.

@@ -115,6 +115,16 @@ namespace TorravoTB.Tests
         }
 
         [Fact]
+        public void RestauracoesSoPorPost()
+        {
+            foreach (var acao in new[] { "RestaurarValoresPadroes", "RestaurarValoresParametrosMenu" })
+            {
+                Assert.Null(Ambiente.AcaoEscolhida(Ambiente.Prepara(new AplicacaoXMLController(), null, "GET"), acao));
+                Assert.NotNull(Ambiente.AcaoEscolhida(Ambiente.Prepara(new AplicacaoXMLController()), acao));
+            }
+        }
+
+        [Fact]
         public void BaseDePessoalGanhaSubcomandoECadeiaDeTelas()
         {
             Ambiente.CriaBase("DW_LC131_AP_0", "DW_LC131_AP");

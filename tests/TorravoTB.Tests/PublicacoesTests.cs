@@ -103,6 +103,13 @@ namespace TorravoTB.Tests
         }
 
         [Fact]
+        public void ExcluirTemaSoPorPost()
+        {
+            Assert.Null(Ambiente.AcaoEscolhida(Ambiente.Prepara(new PublicacoesController(), null, "GET"), "ExcluirTema"));
+            Assert.NotNull(Ambiente.AcaoEscolhida(Controlador(), "ExcluirTema"));
+        }
+
+        [Fact]
         public void DescricaoENomeSaoDoRelatorioDoTemaEscolhido()
         {
             // Os relatórios vêm numerados por tema (ID_RELATORIO); o de um tema que não é o primeiro
