@@ -33,14 +33,15 @@ namespace TorravoTB.Tests
             try
             {
                 app.salvar(new TermosUso { UsuarioID = 91301, DataAceiteTermosUso = "01/05/2024 10:00:00", DataValidadeTermosUso = "01/05/2025", AceiteTermoUso = 0, VersaoTermosUso = 2 });
-                // O segundo salvar do mesmo usuário altera a data e o aceite, não insere outra linha.
-                app.salvar(new TermosUso { UsuarioID = 91301, DataAceiteTermosUso = "02/05/2024 11:30:00", AceiteTermoUso = 1 });
+                // O segundo salvar do mesmo usuário (aceite de uma nova versão) altera a data, a validade,
+                // o aceite e a versão, não insere outra linha.
+                app.salvar(new TermosUso { UsuarioID = 91301, DataAceiteTermosUso = "02/05/2024 11:30:00", DataValidadeTermosUso = "02/05/2025", AceiteTermoUso = 1, VersaoTermosUso = 3 });
 
                 var termo = app.ListarPorId("91301");
                 Assert.Equal("02/05/2024 11:30:00", termo.DataAceiteTermosUso);
-                Assert.Equal("01/05/2025", termo.DataValidadeTermosUso);
+                Assert.Equal("02/05/2025", termo.DataValidadeTermosUso);
                 Assert.Equal(1, termo.AceiteTermoUso);
-                Assert.Equal(2, termo.VersaoTermosUso);
+                Assert.Equal(3, termo.VersaoTermosUso);
                 Assert.Single(app.Listar(), t => t.UsuarioID == 91301);
                 Assert.Null(app.ListarPorId("91302"));
             }

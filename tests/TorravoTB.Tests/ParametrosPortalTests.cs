@@ -1,6 +1,7 @@
 using System.Collections.Specialized;
 using System.Globalization;
 using System.Web.Mvc;
+using Torravo.TB.Aplicacao;
 using Torravo.TB.Controllers;
 using Torravo.TB.DominioAdmTB.Dominio;
 using Torravo.TB.Modelo.Dominio;
@@ -73,6 +74,10 @@ namespace TorravoTB.Tests
             Assert.True(modelo.parametrosFinanceira.isVisibleValor);
             Assert.True(modelo.configXml.possuiTelNet);
             Assert.Equal("http://contabil.exemplo.gov.br", modelo.configXml.endereco);
+
+            // A mesma linha lida pelo id.
+            var id = Ambiente.Valor("SELECT ID_PARAMETROSPORTAL FROM PARAMETRIZACOES_PORTAL").ToString();
+            Assert.Equal("Portal Teste", ParametrosPortalAplicacaoConstrutor.ParametrosPortalAplicacaoADO().ListarPorId(id).dsTituloGuiaPortal);
         }
 
         [Fact]

@@ -60,6 +60,10 @@ namespace TorravoTB.Tests
             Assert.False(editado.inTemaAtivo);
             Assert.DoesNotContain(Lista<Temas>(Controlador().ListarTemasAtivos()), t => t.idTemaHidden == tema.idTemaHidden);
 
+            // Um nome maior que a coluna (200) o banco recusa, e a recusa chega a quem gravou.
+            Assert.Throws<SqlException>(() => Controlador().GravarTemas(tema.idTemaHidden, 2, new string('x', 201), "Outra", false, "N"));
+            Assert.Equal(nome + " editado", Lista<Temas>(Controlador().ListarTemas()).Single(t => t.idTemaHidden == tema.idTemaHidden).dsNomeTema);
+
             Controlador().ExcluirTema(tema.idTemaHidden.ToString());
             Assert.DoesNotContain(Lista<Temas>(Controlador().ListarTemas()), t => t.idTemaHidden == tema.idTemaHidden);
         }

@@ -1,6 +1,7 @@
 using System.Collections.Specialized;
 using System.Globalization;
 using System.Web.Mvc;
+using Torravo.TB.Aplicacao;
 using Torravo.TB.AplicacaoAdmTB.Serviços;
 using Torravo.TB.Controllers;
 using Torravo.TB.Modelo.Dominio;
@@ -58,6 +59,15 @@ namespace TorravoTB.Tests
             {
                 RestauraSemente();
             }
+        }
+
+        [Fact]
+        public void ListarPorIdDevolveALinhaPedida()
+        {
+            var app = ResponsavelAplicacaoConstrutor.ResponsavelAplicacaoADO();
+            Assert.Equal("reservado9999", app.ListarPorId("9999").dsUsuario);
+            // A recuperação de senha pede a linha 1, a do responsável que o schema semeia.
+            Assert.Equal(1, app.ListarPorId("1").idInformacoesResponsavelPortal);
         }
 
         [Fact]

@@ -80,7 +80,7 @@ namespace Torravo.TB.RepositorioADOAdmTB
             sql += string.Format(" IN_RELATORIO_ESPECIFICO = '{0}', ", arquivo.RelEspecifico);
             sql += string.Format(" ID_TEMA = '{0}', ", arquivo.idTema);
             sql += string.Format(" DT_VIGENCIA = '{0}', ", arquivo.AnoVigencia);
-            sql += string.Format(" DS_NOME_REDUZIDO = CASE WHEN IN_RELATORIO_ESPECIFICO = 'True' THEN (SELECT DS_RELATORIO FROM ARQUIVOS_RELATORIOS_ESPECIFICOS" +
+            sql += string.Format(" DS_NOME_REDUZIDO = CASE WHEN @RelEspecifico = 'True' THEN (SELECT DS_RELATORIO FROM ARQUIVOS_RELATORIOS_ESPECIFICOS" +
                                 " WHERE ID_AREA = " + arquivo.idArea + "AND ID_TEMA = " + arquivo.idTema + " " +
                                 "AND ID_RELATORIO = '{1}')" +
                                 "ELSE '{0}'" +
@@ -110,7 +110,7 @@ namespace Torravo.TB.RepositorioADOAdmTB
             sql += string.Format(" WHERE ID_ARQUIVOS_GERAIS = '{0}' ", arquivo.idArquivo);
             using (Conexao = new Contexto())
             {
-                Conexao.Executa(sql);
+                Conexao.Executa(sql, new SqlParameter("@RelEspecifico", arquivo.RelEspecifico.ToString()));
             }
         }
 

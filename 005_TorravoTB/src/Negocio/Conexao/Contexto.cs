@@ -13,7 +13,7 @@ namespace Torravo.TB.Negocio.Conexao
             conexao.Open();
         }
 
-        public void Executa(string strQuery)
+        public void Executa(string strQuery, params SqlParameter[] parametros)
         {
             var cmd = new SqlCommand
             {
@@ -21,6 +21,7 @@ namespace Torravo.TB.Negocio.Conexao
                 CommandType = CommandType.Text,
                 Connection = conexao
             };
+            cmd.Parameters.AddRange(parametros);
             cmd.ExecuteNonQuery();
         }
 
@@ -29,9 +30,10 @@ namespace Torravo.TB.Negocio.Conexao
         /// other commands on this instance fail unless the connection allows multiple active result
         /// sets.
         /// </summary>
-        public SqlDataReader ExecutaDr(string strQuery)
+        public SqlDataReader ExecutaDr(string strQuery, params SqlParameter[] parametros)
         {
             var cmd = new SqlCommand(strQuery, conexao);
+            cmd.Parameters.AddRange(parametros);
             return cmd.ExecuteReader();
         }
 

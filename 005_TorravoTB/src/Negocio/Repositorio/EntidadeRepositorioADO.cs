@@ -43,7 +43,7 @@ namespace Torravo.TB.Negocio.Repositorio
                     dsResponsavelEmail = reader["DS_RESPONSAVEL_EMAIL"].ToString(),
                     AnoVigencia = int.Parse(!string.IsNullOrEmpty(reader["ANO_UNIDADEGESTORA"].ToString()) ? reader["ANO_UNIDADEGESTORA"].ToString() : "0"),
                     idEntidade = int.Parse(!string.IsNullOrEmpty(reader["ENTIDADE_UNIDADEGESTORA"].ToString()) ? reader["ENTIDADE_UNIDADEGESTORA"].ToString() : "0"),
-                    idUnidadeGestora =  int.Parse(!string.IsNullOrEmpty(reader["CODIGO_UNIDADEGESTORA"].ToString()) ? reader["CODIGO_UNIDADEGESTORA"].ToString() : "99"),
+                    idUnidadeGestora =  !string.IsNullOrEmpty(reader["CODIGO_UNIDADEGESTORA"].ToString()) ? int.Parse(reader["CODIGO_UNIDADEGESTORA"].ToString()) : (int?)null,
                     possuiEntidadeVinculada = Convert.ToBoolean(!string.IsNullOrEmpty(reader["VINCULO"].ToString()) ? reader["VINCULO"].ToString().Trim().Replace("\"", "").Replace("'","") : "false"),
                     nrSIC = Convert.ToBoolean(reader["NR_SIC"].ToString() == "1" ? "true" : "false")
                 };
@@ -151,7 +151,7 @@ namespace Torravo.TB.Negocio.Repositorio
             sql += string.Format(" NR_RESPONSAVEL_TELEFONE = '{0}', ", !string.IsNullOrEmpty(EstruturaOrganizacional.nrResponsavelTelefone) ? EstruturaOrganizacional.nrResponsavelTelefone.Replace("\"","").Replace("'","") : "");
             sql += string.Format(" NR_RESPONSAVEL_CELULAR = '{0}', ", !string.IsNullOrEmpty(EstruturaOrganizacional.nrResponsavelCelular) ? EstruturaOrganizacional.nrResponsavelCelular.Replace("\"","").Replace("'","") : "");
             sql += string.Format(" DS_RESPONSAVEL_EMAIL = '{0}', ", !string.IsNullOrEmpty(EstruturaOrganizacional.dsResponsavelEmail) ? EstruturaOrganizacional.dsResponsavelEmail.Replace("\"","").Replace("'","") : "");
-            sql += string.Format(" ANO_UNIDADEGESTORA = '{0}', ", EstruturaOrganizacional.AnoVigencia);
+            sql += EstruturaOrganizacional.AnoVigencia != 0 ? string.Format(" ANO_UNIDADEGESTORA = '{0}', ", EstruturaOrganizacional.AnoVigencia) : " ANO_UNIDADEGESTORA = null, ";
             if (EstruturaOrganizacional.idUnidadeGestora.HasValue)
             {
                 sql += string.Format(" CODIGO_UNIDADEGESTORA = '{0}', ", EstruturaOrganizacional.idUnidadeGestora);
@@ -160,7 +160,7 @@ namespace Torravo.TB.Negocio.Repositorio
             {
                 sql += " CODIGO_UNIDADEGESTORA = null, ";
             }
-            sql += string.Format(" ENTIDADE_UNIDADEGESTORA = '{0}', ", EstruturaOrganizacional.idEntidade);
+            sql += EstruturaOrganizacional.idEntidade != 0 ? string.Format(" ENTIDADE_UNIDADEGESTORA = '{0}', ", EstruturaOrganizacional.idEntidade) : " ENTIDADE_UNIDADEGESTORA = null, ";
             sql += string.Format(" NR_SIC = '{0}' ", EstruturaOrganizacional.nrSIC != false? 1 : 0 );
             sql += string.Format(" WHERE ID_ESTRUTURA_ORGANIZACIONAL = '{0}' ", EstruturaOrganizacional.idEstruturaOrganizacional);
             Conexao = new Contexto();

@@ -827,6 +827,12 @@ namespace Torravo.TB.Negocio.Repositorio
                 strScript += "    PAGAMENTO.LIBERA_FOLHA_13_SALARIO_DETALHADA, ";
                 strScript += "    PORTAL.ENTIDADE_PADRAO, ";
                 strScript += "    PORTAL.LIBERA_DESPESA, ";
+                strScript += "    PORTAL.ANO_PUBLICACAO, PORTAL.FLAG_CALAMIDADE_PUBLICA, PORTAL.DS_CALAMIDADE_PUBLICA, PORTAL.FLAG_BOTAO_PUBLICACOES, PORTAL.FLAG_BOTAO_LICITACOES, ";
+                strScript += "    PORTAL.FLAG_BOTAO_CONTRATOS, PORTAL.FLAG_BOTAO_DESPESAS, PORTAL.FLAG_BOTAO_RECEITAS, PORTAL.FLAG_BOTAO_PESSOAL, PORTAL.FLAG_BOTAO_RECEITASXDESPESAS, ";
+                strScript += "    PORTAL.FLAG_BOTAO_PATRIMONIO, PORTAL.FLAG_BOTAO_COMPRASDIRETAS, PORTAL.FLAG_FILTRO_LICITACOES, PORTAL.FLAG_FILTRO_CONTRATOS, PORTAL.FLAG_LICITACOES_FILTRO, ";
+                strScript += "    PORTAL.FILTRO_ENTIDADE, PORTAL.FILTRO_ENTIDADE_BANCO, PORTAL.FILTRO_ANO, PORTAL.FILTRO_UNIDADEGESTORA, PORTAL.FILTRO_UNIDADEGESTORA_CODIGO, ";
+                strScript += "    PORTAL.FILTRO_ORGAO, PORTAL.FILTRO_ORGAO_CODIGO, PORTAL.FILTRO_SITUACAOPROCESSO, PORTAL.FLAG_ORDEM_ANEXO, PORTAL.FLAG_FILTRO_INSTRUMENTOS_CONTRATUAIS, ";
+                strScript += "    PORTAL.FLAG_FILTRO_MOVIMENTACAO_DIARIA_EMPENHO, PORTAL.HABILITAR_TEMAS_CALAMIDADE_PUBLICA, PORTAL.DS_IMAGEM_CALAMIDADE_PUBLICA, PORTAL.DS_TEXTO_CALAMIDADE_PUBLICA, ";
                 strScript += "    PORTAL.DS_INSTANCIA ";
                 strScript += " FROM PARAMETRIZACOES_PORTAL PORTAL ";
                 strScript += " LEFT OUTER JOIN PARAMETROS_FOLHA_PAGAMENTO PAGAMENTO ";
@@ -1100,8 +1106,8 @@ namespace Torravo.TB.Negocio.Repositorio
                                     strScriptUpdateParamGP += " DSC_VER_SAL_LIQ = '" + escapaSql(dscVerSalLiq) + "' ";
                                     strScriptUpdateParamGP += " WHERE DSC_NOM_BAN = '" + escapaSql(nomeDB) + "'";
 
-                                    Contexto conexao = new Torravo.TB.Negocio.Conexao.Contexto();
-                                    conexao.ExecutaDr(strScriptUpdateParamGP);
+                                    using (Contexto conexao = new Torravo.TB.Negocio.Conexao.Contexto())
+                                        conexao.Executa(strScriptUpdateParamGP);
                                 }
                                 else if (subItem.SelectSingleNode("Codigo").InnerText.IndexOf("Comando_ServidoresEfetivos") == 0)
                                 {
@@ -1132,7 +1138,7 @@ namespace Torravo.TB.Negocio.Repositorio
 
                                     foreach (XmlNode telaSubComando in telasSubComandos)
                                     {
-                                        // Only screens named "Tela_DW_LC131_AP_<digit>_<suffix>"
+                                        // Only screens named "Tela_DW_LC131_AP_<number>_<suffix>"
                                         // are considered.
                                         if (telaSubComando.SelectSingleNode("Codigo").InnerText.IndexOf("Tela_DW_LC131_AP_") == 0)
                                         {
@@ -1140,15 +1146,15 @@ namespace Torravo.TB.Negocio.Repositorio
 
                                             string codTelaCompleta = telaSubComando.SelectSingleNode("Codigo").InnerText.Trim();
                                             codTelaCompleta = codTelaCompleta.Replace("Tela_", string.Empty);
-                                            // Keep only the one character after the prefix and
+                                            // Keep only the number after the prefix and
                                             // rebuild the database name. Example:
                                             // "Tela_DW_LC131_AP_3_ServidoresEfetivos" loses
                                             // "Tela_" to become
-                                            // "DW_LC131_AP_3_ServidoresEfetivos", character 12 is
-                                            // "3", and the result is "DW_LC131_AP_3". A
-                                            // two-character suffix such as "12" would yield
-                                            // "DW_LC131_AP_1".
-                                            codTelaCompleta = codTelaCompleta.Substring("DW_LC131_AP_".Length, 1);
+                                            // "DW_LC131_AP_3_ServidoresEfetivos", its fourth
+                                            // "_"-separated part is "3", and the result is
+                                            // "DW_LC131_AP_3". A two-digit number such as "12"
+                                            // gives "DW_LC131_AP_12".
+                                            codTelaCompleta = codTelaCompleta.Split('_')[3];
                                             codTelaCompleta = "DW_LC131_AP_" + codTelaCompleta;
 
                                             string codTela = telaSubComando.SelectSingleNode("Codigo").InnerText.Trim();
@@ -1213,8 +1219,8 @@ namespace Torravo.TB.Negocio.Repositorio
                                             // produce no statement and are skipped.
                                             if (!string.IsNullOrEmpty(bdAtual))
                                             {
-                                                Contexto conexao = new Torravo.TB.Negocio.Conexao.Contexto();
-                                                conexao.ExecutaDr(bdAtual);
+                                                using (Contexto conexao = new Torravo.TB.Negocio.Conexao.Contexto())
+                                                    conexao.Executa(bdAtual);
                                             }
                                         }
                                     }
@@ -1301,6 +1307,7 @@ namespace Torravo.TB.Negocio.Repositorio
 
             Contexto Conexao = new Torravo.TB.Negocio.Conexao.Contexto();
             DataTable Resultado = Conexao.RetornaTodosRegistros(strSqlBuscaBancos);
+            Conexao.Dispose();
             for (int i = 0; i < Resultado.Rows.Count; i++)
             {
                 // ID_PAR_FOL_PAG_GES_PES_BAN is the current row count plus one, recounted after
@@ -1343,6 +1350,7 @@ namespace Torravo.TB.Negocio.Repositorio
 
             Contexto Conexao = new Torravo.TB.Negocio.Conexao.Contexto();
             DataTable Resultado = Conexao.RetornaTodosRegistros(strSqlBuscaBancos);
+            Conexao.Dispose();
             for (int i = 0; i < Resultado.Rows.Count; i++)
             {
                 InsertParametrosPatrimonioPP(Resultado.Rows[i]["NM_DBDESTINO"].ToString(), "");
@@ -1379,7 +1387,8 @@ namespace Torravo.TB.Negocio.Repositorio
             // columns.
             strScript += " VALUES (1, " + iCont.ToString() + ", " + "'" + escapaSql(dscNomBan) + "'," + codVerDscFolMen + ",";
             strScript += codVerDscFolDecTerSal + ",'" + escapaSql(dscVerDescont) + "'," + "'" + escapaSql(dscVerDescont) + "' ) ";
-            return new Contexto().ExecutaDr(strScript);
+            using (Contexto contexto = new Contexto())
+                return contexto.ExecutaDr(strScript);
         }
 
         private SqlDataReader InsertParametrosPatrimonioPP(string baseDados, string valor)
@@ -1388,7 +1397,8 @@ namespace Torravo.TB.Negocio.Repositorio
             strScript += " INSERT INTO BLOQUEIO_LOCALIZACAO ( NM_DBDESTINO, CD_LOCALIZACAO_REDUZIDO ) ";
             strScript += " VALUES ("  + "'" + escapaSql(baseDados) + "', " + "'" + escapaSql(valor) 
                 + "' )";
-            return new Contexto().ExecutaDr(strScript);
+            using (Contexto contexto = new Contexto())
+                return contexto.ExecutaDr(strScript);
         }
 
         /// <summary>
@@ -1735,7 +1745,7 @@ namespace Torravo.TB.Negocio.Repositorio
                             SqlDataReader dr = this.Conexao.ExecutaDr(strScript);
                             if (dr.HasRows)
                             {
-                                retorno += (i == lstCodigosSeparado.Count - 1) ? lstCodigosSeparado[i] : lstCodigosSeparado[i] + ", ";
+                                retorno += (retorno == string.Empty) ? lstCodigosSeparado[i] : ", " + lstCodigosSeparado[i];
                             }
                             dr.Close();
                         }
@@ -1782,6 +1792,7 @@ namespace Torravo.TB.Negocio.Repositorio
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
         }
 
@@ -1806,6 +1817,7 @@ namespace Torravo.TB.Negocio.Repositorio
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
         }
 

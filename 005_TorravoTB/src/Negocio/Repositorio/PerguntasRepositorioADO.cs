@@ -232,10 +232,13 @@ namespace Torravo.TB.Negocio.Repositorio
                 // on first use.
                 if (!dr.HasRows)
                 {
+                    // Seeding replaces the field's Contexto, so this one is released first.
+                    Conexao.Dispose();
                     this.InserirPerguntasPadroes();
                     // Re-runs the same query on a new Contexto, because the first reader returned
-                    // no rows and cannot be read again.
-                    dr = new Contexto().ExecutaDr(script);
+                    // no rows and cannot be read again. The finally block disposes it.
+                    Conexao = new Contexto();
+                    dr = Conexao.ExecutaDr(script);
                 }
                 return this.TransformaEmListaDeePerguntas(dr);
             }

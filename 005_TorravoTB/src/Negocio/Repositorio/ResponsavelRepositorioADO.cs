@@ -195,8 +195,8 @@ namespace Torravo.TB.Negocio.Repositorio
             using (Conexao = new Contexto())
             {
 
-                string sql = "SELECT * FROM INFORMACOES_RESPONSAVEL_PORTAL";
-                SqlDataReader dr = Conexao.ExecutaDr(sql);
+                string sql = "SELECT * FROM INFORMACOES_RESPONSAVEL_PORTAL WHERE ID_INFORMACOES_RESPONSAVEL_PORTAL = @id";
+                SqlDataReader dr = Conexao.ExecutaDr(sql, new SqlParameter("@id", id));
 
                 return ListaResponsavelPortal(dr).FirstOrDefault();
             }

@@ -31,6 +31,7 @@ namespace Torravo.TB.RepositorioADOAdmTB.Repositorio
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
             return lista;
         }
@@ -75,6 +76,7 @@ namespace Torravo.TB.RepositorioADOAdmTB.Repositorio
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
         }
 
@@ -100,6 +102,7 @@ namespace Torravo.TB.RepositorioADOAdmTB.Repositorio
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
         }
 
@@ -117,6 +120,7 @@ namespace Torravo.TB.RepositorioADOAdmTB.Repositorio
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
         }
 

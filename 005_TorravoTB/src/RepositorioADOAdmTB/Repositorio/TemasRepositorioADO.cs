@@ -54,6 +54,7 @@ namespace Torravo.TB.RepositorioADOAdmTB.Repositorio
                 catch (Exception ex)
                 {
                     Console.WriteLine(ex.Message);
+                    throw;
                 }
             }
         }
@@ -81,6 +82,7 @@ namespace Torravo.TB.RepositorioADOAdmTB.Repositorio
                 catch (Exception ex)
                 {
                     Console.WriteLine(ex.Message);
+                    throw;
                 }
             }
         }

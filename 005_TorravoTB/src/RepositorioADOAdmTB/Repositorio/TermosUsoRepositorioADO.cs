@@ -64,16 +64,17 @@ namespace Torravo.TB.RepositorioADOAdmTB.Repositorio
         {
             string sSQL = "";
 
-            sSQL = "UPDATE [dbo].[TERMOS_USO] SET [DT_ACEITE] = '" + Escapar(termosUso.DataAceiteTermosUso) + "',[ACEITE_TERMO_USO] = " + termosUso.AceiteTermoUso.ToString() + " WHERE USUARIO_ID = " + termosUso.UsuarioID.ToString();
+            sSQL = "UPDATE [dbo].[TERMOS_USO] SET [DT_ACEITE] = '" + Escapar(termosUso.DataAceiteTermosUso) + "',[ACEITE_TERMO_USO] = " + termosUso.AceiteTermoUso.ToString() + ",[DT_VALIDADE] = @validade,[VERSAO_TERMO_USO] = @versao WHERE USUARIO_ID = " + termosUso.UsuarioID.ToString();
             using (Conexao = new Contexto())
             {
                 try
                 {
-                    Conexao.Executa(sSQL);
+                    Conexao.Executa(sSQL, new SqlParameter("@validade", termosUso.DataValidadeTermosUso ?? ""), new SqlParameter("@versao", termosUso.VersaoTermosUso));
                 }
                 catch (Exception ex)
                 {
                     Console.WriteLine(ex.Message);
+                    throw;
                 }
             }
         }
@@ -98,6 +99,7 @@ namespace Torravo.TB.RepositorioADOAdmTB.Repositorio
                 catch (Exception ex)
                 {
                     Console.WriteLine(ex.Message);
+                    throw;
                 }
             }
         }

@@ -53,8 +53,7 @@ namespace Torravo.TB.RepositorioADOAdmTB.Repositorio
         {
             List<Util> list = new List<Util>();
 
-            // Any failure is only written to the console. The caller then gets the rows read so
-            // far, or an empty list, and no exception.
+            // Any failure is written to the console and passed on to the caller.
             try
             {
                 using (Conexao = new Contexto())
@@ -72,6 +71,7 @@ namespace Torravo.TB.RepositorioADOAdmTB.Repositorio
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
             return list;
         }
@@ -113,9 +113,8 @@ namespace Torravo.TB.RepositorioADOAdmTB.Repositorio
 
             using (Conexao = new Contexto())
             {
-                // There is no DISTINCT here. A base reached through several jobs of the same year
-                // appears once per job.
-                string sql = String.Format(@"select DBDESTINO.* from AGENDAMENTO 
+                // DISTINCT lists a base reached through several jobs of the same year only once.
+                string sql = String.Format(@"select distinct DBDESTINO.* from AGENDAMENTO 
 	                                              inner join CONFIG_TRABALHO_AGENDAMENTO on CONFIG_TRABALHO_AGENDAMENTO.ID_AGENDAMENTO =  AGENDAMENTO.ID_AGENDAMENTO
                                                   inner join TRABALHO on CONFIG_TRABALHO_AGENDAMENTO.ID_TRABALHO = TRABALHO.ID_TRABALHO
                                                   inner join DBDESTINO on DBDESTINO.ID_DBDESTINO = TRABALHO.ID_DBDESTINO
