@@ -334,7 +334,7 @@ namespace Torravo.TB.Controllers
         public JsonResult VereficaArquivoExiste(int idTema, string nmArquivo)
         {
             PublicacoesAplicacao appArq = PublicacoesAplicacaoConstrutor.ArquivosRepositorioADO();
-            IEnumerable<Util> contArquivo = appArq.VefreficaExisteArquivos(idTema, nmArquivo);
+            IEnumerable<Util> contArquivo = appArq.VerificaExisteArquivos(idTema, nmArquivo);
 
             if (contArquivo.Count() > 0)
             {

@@ -37,8 +37,7 @@ namespace Torravo.TB.AplicacaoAdmTB
         }
         public AplicacaoXML AtualizaCampoComando(AplicacaoXML app, string campo, string id, object valor)
         {
-            app = ContextoAplicacaoXML.Instance.AtualizaCampoComando(app, campo, id, valor);
-            return app;
+            return ContextoAplicacaoXML.Instance.AtualizaCampoComando(app, campo, id, valor);
         }
         public void Salvar(AplicacaoXML entidade)
         {
@@ -165,8 +164,7 @@ namespace Torravo.TB.AplicacaoAdmTB
 
         public AplicacaoXML ListarPorId(string id)
         {
-            AplicacaoXML parametro = null;
-            return parametro;
+            return null;
         }
 
         public AplicacaoXML loadAplicacaoXML()
@@ -183,7 +181,6 @@ namespace Torravo.TB.AplicacaoAdmTB
         public void atualizaConfigSistema(ConfigAplicacaoXML config)
         {
             AplicacaoXML app = ContextoAplicacaoXML.Instance.Aplicacao;
-            Comando comando = app.Comandos.Where(t => t.Codigo.Equals("Comando_GestaoPessoas")).FirstOrDefault();
 
             Comando comContabil = app.Comandos.Where(t => t.Codigo.Equals("Comando_informacoesContabeis")).FirstOrDefault();
             Comando contabilExiste = comContabil.SubComandos.Where(c => c.Codigo.Equals("SubComando_informacoesContabeisExiste")).FirstOrDefault();
@@ -251,15 +248,14 @@ namespace Torravo.TB.AplicacaoAdmTB
         public ConfigAplicacaoXML montaConfigSistema()
         {
             AplicacaoXML app = loadAplicacaoXML();
-            Comando comando = app.Comandos.Where(t => t.Codigo.Equals("Comando_GestaoPessoas")).FirstOrDefault();
 
             Comando comContabil = app.Comandos.Where(t => t.Codigo.Equals("Comando_informacoesContabeis")).FirstOrDefault();
-            ConfigAplicacaoXML c = new ConfigAplicacaoXML();
-            c.possuiTelNet = comContabil.SubComandos.Where(t => t.Codigo.Equals("SubComando_informacoesContabeisExiste")).FirstOrDefault().Exibir;
-            c.endereco = comContabil.SubComandos.Where(t => t.Codigo.Equals("SubComando_informacoesContabeisEndereco")).FirstOrDefault().Conteudo;
-            c.msgContabil = comContabil.SubComandos.Where(t => t.Codigo.Equals("SubComando_informacoesContabeisMensagem")).FirstOrDefault().Conteudo;
-            c.textoLegal = comContabil.SubComandos.Where(t => t.Codigo.Equals("SubComando_informacoesContabeisTipo")).FirstOrDefault().Conteudo;
-            c.unidades = new List<UnidadesGestora>();
+            ConfigAplicacaoXML config = new ConfigAplicacaoXML();
+            config.possuiTelNet = comContabil.SubComandos.Where(t => t.Codigo.Equals("SubComando_informacoesContabeisExiste")).FirstOrDefault().Exibir;
+            config.endereco = comContabil.SubComandos.Where(t => t.Codigo.Equals("SubComando_informacoesContabeisEndereco")).FirstOrDefault().Conteudo;
+            config.msgContabil = comContabil.SubComandos.Where(t => t.Codigo.Equals("SubComando_informacoesContabeisMensagem")).FirstOrDefault().Conteudo;
+            config.textoLegal = comContabil.SubComandos.Where(t => t.Codigo.Equals("SubComando_informacoesContabeisTipo")).FirstOrDefault().Conteudo;
+            config.unidades = new List<UnidadesGestora>();
 
             // Management units are optional: with no command or no subcommands, the unit list
             // stays empty rather than null.
@@ -278,7 +274,7 @@ namespace Torravo.TB.AplicacaoAdmTB
                         uG.nome = telaAux.Codigo + " - " + telaAux.Titulo;
                         uG.visivel = telaAux.Exibir;
                         uG.id = telaAux.Codigo;
-                        c.unidades.Add(uG);
+                        config.unidades.Add(uG);
 
                         // Follows the same first-subscreen chain that atualizaConfigSistema walks,
                         // so both see the units in the same order.
@@ -287,7 +283,7 @@ namespace Torravo.TB.AplicacaoAdmTB
                 }
             }
 
-            return c;
+            return config;
         }
 
 

@@ -83,7 +83,7 @@ namespace Torravo.TB.AplicacaoAdmTB {
 				// This is the only value without a trailing comma, because the closing parenthesis
 				// comes next.
 				sSql += string.Format(" '{0}' ", 0);
-				sSql += string.Format(" ) ");
+				sSql += " ) ";
 				using(Conexao = new Contexto())
 				{
 					Conexao.Executa(sSql);

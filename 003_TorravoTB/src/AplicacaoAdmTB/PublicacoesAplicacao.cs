@@ -141,7 +141,7 @@ namespace Torravo.TB.AplicacaoAdmTB
             return ent.RetornaTamanhoMaximoArquivo();
         }
 
-        public IEnumerable<Util> VefreficaExisteArquivos(int idTema, string nomeArquivo)
+        public IEnumerable<Util> VerificaExisteArquivos(int idTema, string nomeArquivo)
         {
             UtilRepositorioADO ent = new UtilRepositorioADO();
 

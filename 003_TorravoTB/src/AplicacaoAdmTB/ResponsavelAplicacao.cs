@@ -50,7 +50,7 @@ namespace Torravo.TB.AplicacaoAdmTB
         {
             String sql = "";
 
-            sql += string.Format(" UPDATE INFORMACOES_RESPONSAVEL_PORTAL SET ");
+            sql += " UPDATE INFORMACOES_RESPONSAVEL_PORTAL SET ";
             sql += " DS_USUARIO = 'admin',";
             sql += " DS_SENHA = '1t6koXCE4qg='";
             sql += " WHERE ID_INFORMACOES_RESPONSAVEL_PORTAL NOT IN(9998, 9999)";

@@ -7,25 +7,25 @@ namespace Torravo.TB.AplicacaoAdmTB
 {
     public class TermosUsoAplicacao
     {
-        private readonly IRepositorio<TermosUso> termosUso;
+        private readonly IRepositorio<TermosUso> repositorio;
 
         public TermosUsoAplicacao(IRepositorio<TermosUso> repo)
         {
-            this.termosUso = repo;
+            this.repositorio = repo;
         }
         public IEnumerable<TermosUso> Listar()
         {
-            return this.termosUso.ListarTodos();
+            return this.repositorio.ListarTodos();
         }
 
         public TermosUso ListarPorId(string id)
         {
-            return this.termosUso.ListarPorId(id);
+            return this.repositorio.ListarPorId(id);
         }
 
         public void salvar(TermosUso terUso)
         {
-            this.termosUso.Salvar(terUso);
+            this.repositorio.Salvar(terUso);
         }
 
     }

@@ -6,20 +6,20 @@ namespace Torravo.TB.AplicacaoAdmTB
 {
     public class UsuarioAplicacao
     {
-        private readonly IRepositorio<Usuario> Usuario;
+        private readonly IRepositorio<Usuario> repositorio;
 
         public UsuarioAplicacao(IRepositorio<Usuario> repo)
         {
-            this.Usuario = repo;
+            this.repositorio = repo;
         }
         public IEnumerable<Usuario> ListaUsuario()
         {
-            return this.Usuario.ListarTodos();
+            return this.repositorio.ListarTodos();
         }
 
         public Usuario ListarPorId(string id)
         {
-            return this.Usuario.ListarPorId(id);
+            return this.repositorio.ListarPorId(id);
         }
 
 

@@ -135,8 +135,7 @@ namespace Torravo.TB.AplicacaoAdmTB.RecuperarSenha
 
         private string CriaCorpoEmail()
         {
-            var sbCorpo = "";
-            return sbCorpo;
+            return "";
         }
 
     }
