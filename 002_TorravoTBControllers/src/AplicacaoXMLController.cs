@@ -76,7 +76,7 @@ namespace Torravo.TB.Controllers
             strut.atualizado = false;
             strut.@checked = com.Exibir ? "true" : "";
             strut.editCampoAdic = false;
-            strut.spriteCssClass = "gridItem_comando";
+            strut.spriteCssClass = KendoTreeViewStrut.CSS_CLASS_COMANDO;
             strut.permitAcessoRapido = false;
             strut.fazParteAcessoRapido = cmdAR.Contains(com.Codigo);
             strut.linkGenerico = com.LinkGenerico;
@@ -114,7 +114,7 @@ namespace Torravo.TB.Controllers
                 strutTela.maximoRepet = com.Tela.Repeticoes;
                 strutTela.linkGenerico = com.Tela.LinkGenerico;
                 strutTela.atualizado = false;
-                strutTela.spriteCssClass = "gridItem_tela";
+                strutTela.spriteCssClass = KendoTreeViewStrut.CSS_CLASS_TELA;
                 strutTela.fazParteAcessoRapido = cmdAR.Contains(com.Tela.Codigo);
                 strutTela.campoEditavel = appConfiguracaoXML.VerificaComandoTelaEditavel(com.Tela.Codigo);
                 strutTela.@checked = com.Tela.Exibir ? "true" : "";
@@ -144,7 +144,7 @@ namespace Torravo.TB.Controllers
                 strut.expanded = false;
                 strut.atualizado = false;
                 strut.editCampoAdic = appConfiguracaoXML.VerificaPossuiConfigAdicional(t.Codigo);
-                strut.spriteCssClass = "gridItem_tela";
+                strut.spriteCssClass = KendoTreeViewStrut.CSS_CLASS_TELA;
                 strut.@checked = t.Exibir ? "true" : "";
                 strut.campoEditavel = appConfiguracaoXML.VerificaComandoTelaEditavel(t.Codigo);
                 strut.maximoRepet = t.Repeticoes;
@@ -164,8 +164,6 @@ namespace Torravo.TB.Controllers
         public ActionResult MenusAplicacaoXML()
         {
             var appAplicacao = appConfiguracaoXML.loadAplicacaoXML();
-            var rnd = new Random();
-            var js = new JavaScriptSerializer();
 
             KendoTreeViewStrut kendoTreeViewStruts = new KendoTreeViewStrut()
             {
@@ -175,23 +173,23 @@ namespace Torravo.TB.Controllers
                 text = appAplicacao.Nome
             };
             HashSet<string> comandos = new HashSet<string>();
-            var imp = appConfiguracaoXML.ListarComandosHabilitados();
-            foreach (var i in imp)
+            var comandosHabilitados = appConfiguracaoXML.ListarComandosHabilitados();
+            foreach (var i in comandosHabilitados)
             {
                 comandos.Add(i.Key);
             }
             var cmdAR = appConfiguracaoXML.ListarFavoritos().ComandosFavoritos;
-            kendoTreeViewStruts.items = montaEstruturaComandos(appAplicacao.Comandos.Where(item => comandos.Contains(item.Codigo)), cmdAR, imp, 0);
+            kendoTreeViewStruts.items = montaEstruturaComandos(appAplicacao.Comandos.Where(item => comandos.Contains(item.Codigo)), cmdAR, comandosHabilitados, 0);
 
             //Cria subnivel do menu para tratar a exibição dos subcomandos sem o pai
             var subComPesGestao = appAplicacao.Comandos.Where(i => i.Codigo.Equals("Comando_GestaoPessoas")).FirstOrDefault().SubComandos.Where(i => appConfiguracaoXML.VerificaConfiguracao(i.Codigo)).ToList();
 
-            var sunComSrvEfetivo = subComPesGestao.Where(i => !i.Codigo.Equals("Comando_ServidoresEfetivos")).FirstOrDefault();
+            var subComSrvEfetivo = subComPesGestao.Where(i => !i.Codigo.Equals("Comando_ServidoresEfetivos")).FirstOrDefault();
             var exibeAtivaDWSrvEfetivo = "true";
 
-            if(sunComSrvEfetivo != null)
+            if(subComSrvEfetivo != null)
             {
-                exibeAtivaDWSrvEfetivo = sunComSrvEfetivo.SubComandos.Where(i => i.Codigo.Contains("SubComando_GestaoPessoasPermiteDownloadBD")).FirstOrDefault().Exibir ? "true" : "";
+                exibeAtivaDWSrvEfetivo = subComSrvEfetivo.SubComandos.Where(i => i.Codigo.Contains("SubComando_GestaoPessoasPermiteDownloadBD")).FirstOrDefault().Exibir ? "true" : "";
             }
 
             if (kendoTreeViewStruts.items.Where(i => i.id.Split(SEPARADOR_ID)[0].Equals("Comando_GestaoPessoas")).Count() > 0)
@@ -201,7 +199,7 @@ namespace Torravo.TB.Controllers
                     id = "SubComando_GestaoPessoasPermiteDownloadBD",
                     text = "Permitir Download de banco de dados?",
                     campoEditavel = false,
-                    spriteCssClass = "gridItem_comando",
+                    spriteCssClass = KendoTreeViewStrut.CSS_CLASS_COMANDO,
                     atualizado = false,
                     permitAcessoRapido = false,
                     editCampoAdic = false,
@@ -218,7 +216,7 @@ namespace Torravo.TB.Controllers
             {
                 if (kend.atualizado)
                 {
-                    if (kend.spriteCssClass.Equals("gridItem_comando"))
+                    if (kend.spriteCssClass.Equals(KendoTreeViewStrut.CSS_CLASS_COMANDO))
                     {
                         //tipo comando
                         aplicacao = appConfiguracaoXML.AtualizaCampoComando(aplicacao, "Descricao", kend.id.Split(SEPARADOR_ID)[0], kend.text);
@@ -235,7 +233,7 @@ namespace Torravo.TB.Controllers
 
                 if (kend.inserido)
                 {
-                    if (kend.spriteCssClass.Equals("gridItem_comandoGeneric"))
+                    if (kend.spriteCssClass.Equals(KendoTreeViewStrut.CSS_CLASS_COMANDO_GENERIC))
                     {
                         //comando externo
                         var codPai = kend.infPai.Substring(0, kend.infPai.LastIndexOf(SEPARADOR_ID));
@@ -290,7 +288,7 @@ namespace Torravo.TB.Controllers
                                             }
                                             else
                                             {
-                                                if (cmdtreeview.id.Substring(0, cmdtreeview.id.Length).Equals(cmdaplicacao.Codigo))
+                                                if (cmdtreeview.id.Equals(cmdaplicacao.Codigo))
                                                 {
                                                     achou2 = "S";
                                                 }
@@ -377,8 +375,8 @@ namespace Torravo.TB.Controllers
                     using (var contexto = new Negocio.Conexao.Contexto()) contexto.Executa(strSql);
 
                     // validacao de campos nulos obrigatorios do servidor efetivo
-                    var validationArray = appAplicacao.Comandos.Where(i => i.Codigo.Equals("Comando_GestaoPessoas")).FirstOrDefault().SubComandos.Where(com => com.Codigo.Equals("Comando_ServidoresEfetivos")).FirstOrDefault();
-                    foreach (var appItem in validationArray.Tela.SubTelas)
+                    var comandoServidoresEfetivos = appAplicacao.Comandos.Where(i => i.Codigo.Equals("Comando_GestaoPessoas")).FirstOrDefault().SubComandos.Where(com => com.Codigo.Equals("Comando_ServidoresEfetivos")).FirstOrDefault();
+                    foreach (var appItem in comandoServidoresEfetivos.Tela.SubTelas)
                     {
                         if ((appItem.Codigo.IndexOf("_ServidoresEfetivos") != -1 && appItem.Titulo == "") || appItem.Titulo == "0")
                         {

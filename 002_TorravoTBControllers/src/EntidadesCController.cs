@@ -56,8 +56,8 @@ namespace Torravo.TB.Controllers
         [HttpGet]
         public JsonResult ListarAnos()
         {
-            var appEntidades = PublicacoesAplicacaoConstrutor.ArquivosRepositorioADO();
-            var anoExercicios = appEntidades.ListarAnos();
+            var appArq = PublicacoesAplicacaoConstrutor.ArquivosRepositorioADO();
+            var anoExercicios = appArq.ListarAnos();
             JsonConvert.SerializeObject(anoExercicios);
             return Json(anoExercicios, JsonRequestBehavior.AllowGet);
         }
@@ -65,19 +65,19 @@ namespace Torravo.TB.Controllers
         [HttpGet]
         public JsonResult BuscarEntidades(int idArea, int anoExercicio)
         {
-            var appEntidades = PublicacoesAplicacaoConstrutor.ArquivosRepositorioADO();
-            var anoExercicios = appEntidades.ListarEntidades(idArea, anoExercicio);
-            JsonConvert.SerializeObject(anoExercicios);
-            return Json(anoExercicios, JsonRequestBehavior.AllowGet);
+            var appArq = PublicacoesAplicacaoConstrutor.ArquivosRepositorioADO();
+            var entidades = appArq.ListarEntidades(idArea, anoExercicio);
+            JsonConvert.SerializeObject(entidades);
+            return Json(entidades, JsonRequestBehavior.AllowGet);
         }
 
         [HttpGet]
         public JsonResult BuscarUnidadesGestoras(int idArea, string database, int anoVigencia)
         {
-            var appEntidades = PublicacoesAplicacaoConstrutor.ArquivosRepositorioADO();
-            var anoExercicios = appEntidades.ListarUnidadesGestoras(idArea, database, anoVigencia);
-            JsonConvert.SerializeObject(anoExercicios);
-            return Json(anoExercicios, JsonRequestBehavior.AllowGet);
+            var appArq = PublicacoesAplicacaoConstrutor.ArquivosRepositorioADO();
+            var unidadesGestoras = appArq.ListarUnidadesGestoras(idArea, database, anoVigencia);
+            JsonConvert.SerializeObject(unidadesGestoras);
+            return Json(unidadesGestoras, JsonRequestBehavior.AllowGet);
         }
 
         [HttpPost]

@@ -39,9 +39,9 @@ namespace Torravo.TB.Controllers
         public JsonResult ListarEntidadesPadrao()
         {
 
-            EntidadePadraoAplicacao appendpadrao = EntidadePadraoAplicacaoConstrutor.EntidadeAplicacaoADO();
+            EntidadePadraoAplicacao appEntidadePadrao = EntidadePadraoAplicacaoConstrutor.EntidadeAplicacaoADO();
 
-            IEnumerable<DominioAdmTB.Dominio.EntidadePadrao> entidade = appendpadrao.ListarEntidadesPadrao();
+            IEnumerable<DominioAdmTB.Dominio.EntidadePadrao> entidade = appEntidadePadrao.ListarEntidadesPadrao();
 
             JsonConvert.SerializeObject(entidade);
 
@@ -164,31 +164,31 @@ namespace Torravo.TB.Controllers
                     {
                         string aba = string.Empty;
 
-                        if (error.ErrorMessage.ToString().Equals("O campo Endereço Eletrônico Portal é obrigatório."))
+                        if (error.ErrorMessage.Equals("O campo Endereço Eletrônico Portal é obrigatório."))
                         {
                             aba = "PARÂMETROS DE PUBLICAÇÃO";
                         }
-                        else if (error.ErrorMessage.ToString().Contains("Tamanho Maximo para Upload"))
+                        else if (error.ErrorMessage.Contains("Tamanho Maximo para Upload"))
                         {
                             aba = "PARÂMETROS DE PUBLICAÇÃO";
                         }
-                        else if (error.ErrorMessage.ToString().Contains("Endereço Eletrônico"))
+                        else if (error.ErrorMessage.Contains("Endereço Eletrônico"))
                         {
                             aba = "PEDIDO DE INFORMAÇÃO";
                         }
-                        else if (error.ErrorMessage.ToString().Contains("Codigo da Verba de Descontos da Folha Mensal"))
+                        else if (error.ErrorMessage.Contains("Codigo da Verba de Descontos da Folha Mensal"))
                         {
                             aba = "GESTÃO DE PESSOAS";
                         }
-                        else if (error.ErrorMessage.ToString().Contains("Codigo da Verba de Descontos do Décimo Terceiro"))
+                        else if (error.ErrorMessage.Contains("Codigo da Verba de Descontos do Décimo Terceiro"))
                         {
                             aba = "GESTÃO DE PESSOAS";
                         }
-                        else if (error.ErrorMessage.ToString().Contains("Decrição da Verba de Descontos"))
+                        else if (error.ErrorMessage.Contains("Decrição da Verba de Descontos"))
                         {
                             aba = "GESTÃO DE PESSOAS";
                         }
-                        else if (error.ErrorMessage.ToString().Contains("Decrição da Verba Liquido"))
+                        else if (error.ErrorMessage.Contains("Decrição da Verba Liquido"))
                         {
                             aba = "GESTÃO DE PESSOAS";
                         }
@@ -206,7 +206,6 @@ namespace Torravo.TB.Controllers
 
         public string SalvarParametrosAppXML(ConfigAplicacaoXML configAplicacaoXML)
         {
-            string retorno = string.Empty;
             string raizMsg = string.Empty;
 
             configuracaoXML.atualizaConfigSistema(configAplicacaoXML);

@@ -204,9 +204,9 @@ namespace Torravo.TB.Controllers
         [HttpGet]
         public JsonResult ListarArquivos()
         {
-            PublicacoesAplicacao appTema = PublicacoesAplicacaoConstrutor.ArquivosRepositorioADO();
+            PublicacoesAplicacao appArq = PublicacoesAplicacaoConstrutor.ArquivosRepositorioADO();
 
-            IEnumerable<Arquivos> arquivos = appTema.ListarTodosArquivos();
+            IEnumerable<Arquivos> arquivos = appArq.ListarTodosArquivos();
             JsonResult resultado = Json(arquivos, JsonRequestBehavior.AllowGet);
             resultado.MaxJsonLength = int.MaxValue;
             return resultado;
@@ -218,12 +218,12 @@ namespace Torravo.TB.Controllers
             try
             {
                 Arquivos arquivo = new Arquivos();
-                PublicacoesAplicacao appTema = PublicacoesAplicacaoConstrutor.ArquivosRepositorioADO();
+                PublicacoesAplicacao appArq = PublicacoesAplicacaoConstrutor.ArquivosRepositorioADO();
                 if (idArquivo != 0)
                 {
-                    arquivo = appTema.ListarArquivosPorId(idArquivo).First();
+                    arquivo = appArq.ListarArquivosPorId(idArquivo).First();
                 }
-                appTema.ExcluirArquivo(Convert.ToString(arquivo.idArquivo));
+                appArq.ExcluirArquivo(Convert.ToString(arquivo.idArquivo));
 
                 string path = RetornaCaminhoArea(arquivo.idArea);
 
