@@ -11,10 +11,7 @@ namespace Torravo.TB.Modelo.Contrato
         void Salvar(T Entidade);
         
 
-        /// <summary>
-        /// The parameter is a key, not an entity, despite its name.
-        /// </summary>
-        void Excluir(string Entidade);
+        void Excluir(string id);
 
         IEnumerable<T> ListarTodos();
 

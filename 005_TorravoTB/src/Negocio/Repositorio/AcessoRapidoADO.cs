@@ -61,7 +61,7 @@ namespace Torravo.TB.Negocio.Repositorio
         }
 
         #region Metodos [Sem Uso]
-        public void Excluir(string Entidade)
+        public void Excluir(string id)
         {
             throw new NotImplementedException();
         }

@@ -14,7 +14,7 @@ namespace Torravo.TB.Negocio.Repositorio
     {
         private Contexto Conexao;
 
-        public void Excluir(string Entidade)
+        public void Excluir(string id)
         {
         }
 

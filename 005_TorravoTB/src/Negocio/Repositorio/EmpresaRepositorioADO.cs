@@ -39,7 +39,7 @@ namespace Torravo.TB.Negocio.Repositorio
             throw new NotImplementedException();
         }
 
-        public void Excluir(string Entidade)
+        public void Excluir(string id)
         {
             throw new NotImplementedException();
         }

@@ -57,7 +57,7 @@ namespace Torravo.TB.RepositorioADOAdmTB.Repositorio
             throw new NotImplementedException();
         }
 
-        public void Excluir(string Entidade)
+        public void Excluir(string id)
         {
             throw new NotImplementedException();
         }

@@ -104,7 +104,7 @@ namespace Torravo.TB.RepositorioADOAdmTB.Repositorio
             }
         }
 
-        public void Excluir(string Entidade)
+        public void Excluir(string id)
         {
             throw new NotSupportedException();
         }
