@@ -49,7 +49,7 @@ namespace Torravo.TB.AplicacaoAdmTB
         }
         public void RestauraConfiguracoes()
         {
-            repositorio.Salvar(ContextoAplicacaoXML.Instance.montaEstrututAplicacaoPadrao());
+            repositorio.Salvar(ContextoAplicacaoXML.Instance.montaEstruturaAplicacaoPadrao());
         }
 
         public void RestauraConfiguracoesParametrosMenu()

@@ -28,14 +28,13 @@ namespace Torravo.TB.Negocio.Repositorio
 
                 // All codes are wrapped in a single entity, so the result always has exactly one
                 // element, even with no rows.
-                var lista2 = new List<AcessoRapidoSistema>()
+                return new List<AcessoRapidoSistema>()
                              {
                                 new AcessoRapidoSistema()
                                 {
                                     ComandosFavoritos = lista
                                 }
                              };
-                return lista2;
             }
         }
 

@@ -25,13 +25,13 @@ namespace Torravo.TB.Negocio.Repositorio
 
         public IEnumerable<AplicacaoXML> ListarTodos()
         {
-            var arrayList = new List<AplicacaoXML>();
+            var lista = new List<AplicacaoXML>();
             // The singleton is refreshed before its Aplicacao is taken, so the returned list holds
             // that single refreshed instance.
             ContextoAplicacaoXML.Instance.consultaDados();
-            arrayList.Add(ContextoAplicacaoXML.Instance.Aplicacao);
+            lista.Add(ContextoAplicacaoXML.Instance.Aplicacao);
 
-            return arrayList;
+            return lista;
         }
 
         public void UpdateRecriaXML()

@@ -75,7 +75,7 @@ namespace Torravo.TB.Negocio.Repositorio
 
             if (string.IsNullOrWhiteSpace(xml) || ckAtualiza == "1" || ckAtualiza == "True")
             {
-                saveValues(montaEstrututAplicacaoPadrao());
+                saveValues(montaEstruturaAplicacaoPadrao());
             }
             else
             {
@@ -111,7 +111,7 @@ namespace Torravo.TB.Negocio.Repositorio
         /// <summary>
         /// Lê o menu padrão do arquivo e acrescenta as entradas de cada base de pessoal (área 1).
         /// </summary>
-        public AplicacaoXML montaEstrututAplicacaoPadrao()
+        public AplicacaoXML montaEstruturaAplicacaoPadrao()
         {
             AplicacaoXML aplicacao;
             using (var arquivo = File.OpenRead(Path.Combine(_caminhoXML ?? string.Empty, ARQUIVO_PADRAO)))

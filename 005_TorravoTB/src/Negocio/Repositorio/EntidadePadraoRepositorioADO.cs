@@ -24,13 +24,13 @@ namespace Torravo.TB.Negocio.Repositorio
             var lista = new List<EntidadePadrao>();
             while (reader.Read())
             {
-                var usuario = new EntidadePadrao
+                var entidade = new EntidadePadrao
                     {
                         nmEntidadePadrao = reader["NM_PROPRIETARIO"].ToString(),
                         flEntidadePadrao = Int32.Parse(reader["ENTIDADE_PADRAO"].ToString())
 
                     };
-                lista.Add(usuario);
+                lista.Add(entidade);
             }
             reader.Close();
             return lista;
@@ -86,8 +86,7 @@ namespace Torravo.TB.Negocio.Repositorio
                 var q = "SELECT DISTINCT NM_PROPRIETARIO, ENTIDADE_PADRAO FROM DBDESTINO ORDER BY ENTIDADE_PADRAO, NM_PROPRIETARIO ";
 
                 var reader = Conexao.ExecutaDr(q);
-                var por = ListaEntidadePadrao(reader);
-                return por;
+                return ListaEntidadePadrao(reader);
             }
         }
 
@@ -103,8 +102,7 @@ namespace Torravo.TB.Negocio.Repositorio
 
                 var reader = Conexao.ExecutaDr(q);
                 // Returns null when no row matches.
-                var por = ListaEntidadePadrao(reader).FirstOrDefault();
-                return por;
+                return ListaEntidadePadrao(reader).FirstOrDefault();
             }
         }
 
@@ -115,8 +113,7 @@ namespace Torravo.TB.Negocio.Repositorio
                 var q = "SELECT DISTINCT NM_PROPRIETARIO, ENTIDADE_PADRAO FROM DBDESTINO ORDER BY ENTIDADE_PADRAO, NM_PROPRIETARIO ";
 
                 var reader = Conexao.ExecutaDr(q);
-                var por = ListaEntidadePadrao(reader);
-                return por;
+                return ListaEntidadePadrao(reader);
             }
         }
 

@@ -45,7 +45,7 @@ namespace Torravo.TB.Negocio.Repositorio
                     idEntidade = int.Parse(!string.IsNullOrEmpty(reader["ENTIDADE_UNIDADEGESTORA"].ToString()) ? reader["ENTIDADE_UNIDADEGESTORA"].ToString() : "0"),
                     idUnidadeGestora =  !string.IsNullOrEmpty(reader["CODIGO_UNIDADEGESTORA"].ToString()) ? int.Parse(reader["CODIGO_UNIDADEGESTORA"].ToString()) : (int?)null,
                     possuiEntidadeVinculada = Convert.ToBoolean(!string.IsNullOrEmpty(reader["VINCULO"].ToString()) ? reader["VINCULO"].ToString().Trim().Replace("\"", "").Replace("'","") : "false"),
-                    nrSIC = Convert.ToBoolean(reader["NR_SIC"].ToString() == "1" ? "true" : "false")
+                    nrSIC = reader["NR_SIC"].ToString() == "1"
                 };
 
                 lsEstruturaOrganizacional.Add(EstruturaOrganizacional);

@@ -143,9 +143,9 @@ namespace Torravo.TB.Negocio.Repositorio
                     dsTituloGuiaPortal = !string.IsNullOrEmpty(reader["DS_TITULO_GUIA_PORTAL"].ToString().Trim()) ? reader["DS_TITULO_GUIA_PORTAL"].ToString().Trim() : "TransparênciaBR",
                     dsInstancia = !string.IsNullOrEmpty(reader["DS_INSTANCIA"].ToString().Trim()) ? reader["DS_INSTANCIA"].ToString().Trim() : "pronimtb",
                     dsDadosAbertosLink = !string.IsNullOrEmpty(reader["DS_DADOSABERTOSLINK"].ToString()) ? reader["DS_DADOSABERTOSLINK"].ToString().Trim() : "",
-                    bQuadroVagasDetalhes = !string.IsNullOrEmpty(reader["B_QUADRO_VAGAS_DETALHES"].ToString()) ? Convert.ToBoolean(reader["B_QUADRO_VAGAS_DETALHES"].ToString().Trim() == "1" ? true : false) : false,
-                    bInformacoesConsolidasDetalhes = !string.IsNullOrEmpty(reader["B_REC_INF_CONSOL"].ToString()) ? Convert.ToBoolean(reader["B_REC_INF_CONSOL"].ToString().Trim() == "1" ? true : false) : false,
-                    bLiberaData = !string.IsNullOrEmpty(reader["B_MOS_DTA"].ToString()) ? Convert.ToBoolean(reader["B_MOS_DTA"].ToString() == "1" ? true : false) : false,
+                    bQuadroVagasDetalhes = !string.IsNullOrEmpty(reader["B_QUADRO_VAGAS_DETALHES"].ToString()) ? reader["B_QUADRO_VAGAS_DETALHES"].ToString().Trim() == "1" : false,
+                    bInformacoesConsolidasDetalhes = !string.IsNullOrEmpty(reader["B_REC_INF_CONSOL"].ToString()) ? reader["B_REC_INF_CONSOL"].ToString().Trim() == "1" : false,
+                    bLiberaData = !string.IsNullOrEmpty(reader["B_MOS_DTA"].ToString()) ? reader["B_MOS_DTA"].ToString() == "1" : false,
 
                     nmEntidadePadrao = !string.IsNullOrEmpty(reader["ENTIDADE_PADRAO"].ToString()) ? reader["ENTIDADE_PADRAO"].ToString().Trim() : "",
 
@@ -162,8 +162,8 @@ namespace Torravo.TB.Negocio.Repositorio
                     dataInclusao = !string.IsNullOrEmpty(reader["DATA_INCLUSAO"].ToString()) ? reader["DATA_INCLUSAO"].ToString().Trim() : "",
                     mensagemFolha = !string.IsNullOrEmpty(reader["MENSAGEM_FOLHA"].ToString()) ? reader["MENSAGEM_FOLHA"].ToString().Trim() : mensagemFolha,
                     estadoCli = estadoCliente,
-                    liberaFolhaMensal = !string.IsNullOrEmpty(reader["LIBERA_FOLHA_MENSAL"].ToString()) ? Convert.ToBoolean(reader["LIBERA_FOLHA_MENSAL"].ToString().Trim() == "1" ? true : false) : false,
-                    liberaFolhaMensalDetalhada = !string.IsNullOrEmpty(reader["LIBERA_FOLHA_MENSAL_DETALHADA"].ToString()) ? Convert.ToBoolean(reader["LIBERA_FOLHA_MENSAL_DETALHADA"].ToString().Trim() == "1" ? true : false) : false,
+                    liberaFolhaMensal = !string.IsNullOrEmpty(reader["LIBERA_FOLHA_MENSAL"].ToString()) ? reader["LIBERA_FOLHA_MENSAL"].ToString().Trim() == "1" : false,
+                    liberaFolhaMensalDetalhada = !string.IsNullOrEmpty(reader["LIBERA_FOLHA_MENSAL_DETALHADA"].ToString()) ? reader["LIBERA_FOLHA_MENSAL_DETALHADA"].ToString().Trim() == "1" : false,
                     liberaFolhaComplementar = !string.IsNullOrEmpty(reader["LIBERA_FOLHA_COMPLEMENTAR"].ToString()) ? reader["LIBERA_FOLHA_COMPLEMENTAR"].ToString().Equals("1") : false,
                     liberaFolhaComplementarDetalhada = !string.IsNullOrEmpty(reader["LIBERA_FOLHA_COMPLEMENTAR_DETALHADA"].ToString()) ? reader["LIBERA_FOLHA_COMPLEMENTAR_DETALHADA"].ToString().Equals("1") : false,
                     liberaFolhaRescisao = !string.IsNullOrEmpty(reader["LIBERA_FOLHA_RESCISAO"].ToString()) ? reader["LIBERA_FOLHA_RESCISAO"].ToString().Equals("1") : false,
@@ -174,24 +174,24 @@ namespace Torravo.TB.Negocio.Repositorio
                     liberaDespesasPassagens = auxLiberaDespesasPassagens,
                     liberaDespesasAdiantamentoViagens = auxLiberaDespesasAdiantamentoViagens,
                     anoPublicacao = reader["ano_publicacao"].ToString(),
-                    simCalamidadePublica = !string.IsNullOrEmpty(reader["FLAG_CALAMIDADE_PUBLICA"].ToString()) ? Convert.ToBoolean(reader["FLAG_CALAMIDADE_PUBLICA"].ToString() == "1" ? true : false) : false,
+                    simCalamidadePublica = !string.IsNullOrEmpty(reader["FLAG_CALAMIDADE_PUBLICA"].ToString()) ? reader["FLAG_CALAMIDADE_PUBLICA"].ToString() == "1" : false,
                     dsCalamidade = !string.IsNullOrEmpty(reader["DS_CALAMIDADE_PUBLICA"].ToString()) ? reader["DS_CALAMIDADE_PUBLICA"].ToString().Trim() : "",
                     dsImagemCalamidade = !string.IsNullOrEmpty(reader["DS_IMAGEM_CALAMIDADE_PUBLICA"].ToString()) ? reader["DS_IMAGEM_CALAMIDADE_PUBLICA"].ToString().Trim() : "",
                     dsTextoCalamidade = !string.IsNullOrEmpty(reader["DS_TEXTO_CALAMIDADE_PUBLICA"].ToString()) ? reader["DS_TEXTO_CALAMIDADE_PUBLICA"].ToString().Trim() : "",
-                    botaoPublicacoes = !string.IsNullOrEmpty(reader["FLAG_BOTAO_PUBLICACOES"].ToString()) ? Convert.ToBoolean(reader["FLAG_BOTAO_PUBLICACOES"].ToString() == "1" ? true : false) : false,
-                    botaoLicitacoes = !string.IsNullOrEmpty(reader["FLAG_BOTAO_LICITACOES"].ToString()) ? Convert.ToBoolean(reader["FLAG_BOTAO_LICITACOES"].ToString() == "1" ? true : false) : false,
-                    botaoContratos = !string.IsNullOrEmpty(reader["FLAG_BOTAO_CONTRATOS"].ToString()) ? Convert.ToBoolean(reader["FLAG_BOTAO_CONTRATOS"].ToString() == "1" ? true : false) : false,
-                    botaoPessoal = !string.IsNullOrEmpty(reader["FLAG_BOTAO_PESSOAL"].ToString()) ? Convert.ToBoolean(reader["FLAG_BOTAO_PESSOAL"].ToString() == "1" ? true : false) : false,
-                    botaoDespesas = !string.IsNullOrEmpty(reader["FLAG_BOTAO_DESPESAS"].ToString()) ? Convert.ToBoolean(reader["FLAG_BOTAO_DESPESAS"].ToString() == "1" ? true : false) : false,
-                    botaoReceitas = !string.IsNullOrEmpty(reader["FLAG_BOTAO_RECEITAS"].ToString()) ? Convert.ToBoolean(reader["FLAG_BOTAO_RECEITAS"].ToString() == "1" ? true : false) : false,
-                    botaoDespesasXReceitas = !string.IsNullOrEmpty(reader["FLAG_BOTAO_RECEITASXDESPESAS"].ToString()) ? Convert.ToBoolean(reader["FLAG_BOTAO_RECEITASXDESPESAS"].ToString() == "1" ? true : false) : false,
-                    botaoPatrimonio = !string.IsNullOrEmpty(reader["FLAG_BOTAO_PATRIMONIO"].ToString()) ? Convert.ToBoolean(reader["FLAG_BOTAO_PATRIMONIO"].ToString() == "1" ? true : false) : false,
-                    botaoComprasDiretas = !string.IsNullOrEmpty(reader["FLAG_BOTAO_COMPRASDIRETAS"].ToString()) ? Convert.ToBoolean(reader["FLAG_BOTAO_COMPRASDIRETAS"].ToString() == "1" ? true : false) : false,
-                    filtroLicitacoes = !string.IsNullOrEmpty(reader["FLAG_FILTRO_LICITACOES"].ToString()) ? Convert.ToBoolean(reader["FLAG_FILTRO_LICITACOES"].ToString() == "1" ? true : false) : false,
-                    filtroContratos = !string.IsNullOrEmpty(reader["FLAG_FILTRO_CONTRATOS"].ToString()) ? Convert.ToBoolean(reader["FLAG_FILTRO_CONTRATOS"].ToString() == "1" ? true : false) : false,
-                    filtroMovimetacaoDiaria = !string.IsNullOrEmpty(reader["FLAG_FILTRO_MOVIMENTACAO_DIARIA_EMPENHO"].ToString()) ? Convert.ToBoolean(reader["FLAG_FILTRO_MOVIMENTACAO_DIARIA_EMPENHO"].ToString() == "1" ? true : false) : false,
-                    habilitar_temas_calamidade_publica = !string.IsNullOrEmpty(reader["HABILITAR_TEMAS_CALAMIDADE_PUBLICA"].ToString()) ? Convert.ToBoolean(reader["HABILITAR_TEMAS_CALAMIDADE_PUBLICA"].ToString() == "1" ? true : false) : false,
-                    flagLicitacoesFiltro = !string.IsNullOrEmpty(reader["FLAG_LICITACOES_FILTRO"].ToString()) ? Convert.ToBoolean(reader["FLAG_LICITACOES_FILTRO"].ToString() == "1" ? true : false) : false,
+                    botaoPublicacoes = !string.IsNullOrEmpty(reader["FLAG_BOTAO_PUBLICACOES"].ToString()) ? reader["FLAG_BOTAO_PUBLICACOES"].ToString() == "1" : false,
+                    botaoLicitacoes = !string.IsNullOrEmpty(reader["FLAG_BOTAO_LICITACOES"].ToString()) ? reader["FLAG_BOTAO_LICITACOES"].ToString() == "1" : false,
+                    botaoContratos = !string.IsNullOrEmpty(reader["FLAG_BOTAO_CONTRATOS"].ToString()) ? reader["FLAG_BOTAO_CONTRATOS"].ToString() == "1" : false,
+                    botaoPessoal = !string.IsNullOrEmpty(reader["FLAG_BOTAO_PESSOAL"].ToString()) ? reader["FLAG_BOTAO_PESSOAL"].ToString() == "1" : false,
+                    botaoDespesas = !string.IsNullOrEmpty(reader["FLAG_BOTAO_DESPESAS"].ToString()) ? reader["FLAG_BOTAO_DESPESAS"].ToString() == "1" : false,
+                    botaoReceitas = !string.IsNullOrEmpty(reader["FLAG_BOTAO_RECEITAS"].ToString()) ? reader["FLAG_BOTAO_RECEITAS"].ToString() == "1" : false,
+                    botaoDespesasXReceitas = !string.IsNullOrEmpty(reader["FLAG_BOTAO_RECEITASXDESPESAS"].ToString()) ? reader["FLAG_BOTAO_RECEITASXDESPESAS"].ToString() == "1" : false,
+                    botaoPatrimonio = !string.IsNullOrEmpty(reader["FLAG_BOTAO_PATRIMONIO"].ToString()) ? reader["FLAG_BOTAO_PATRIMONIO"].ToString() == "1" : false,
+                    botaoComprasDiretas = !string.IsNullOrEmpty(reader["FLAG_BOTAO_COMPRASDIRETAS"].ToString()) ? reader["FLAG_BOTAO_COMPRASDIRETAS"].ToString() == "1" : false,
+                    filtroLicitacoes = !string.IsNullOrEmpty(reader["FLAG_FILTRO_LICITACOES"].ToString()) ? reader["FLAG_FILTRO_LICITACOES"].ToString() == "1" : false,
+                    filtroContratos = !string.IsNullOrEmpty(reader["FLAG_FILTRO_CONTRATOS"].ToString()) ? reader["FLAG_FILTRO_CONTRATOS"].ToString() == "1" : false,
+                    filtroMovimetacaoDiaria = !string.IsNullOrEmpty(reader["FLAG_FILTRO_MOVIMENTACAO_DIARIA_EMPENHO"].ToString()) ? reader["FLAG_FILTRO_MOVIMENTACAO_DIARIA_EMPENHO"].ToString() == "1" : false,
+                    habilitar_temas_calamidade_publica = !string.IsNullOrEmpty(reader["HABILITAR_TEMAS_CALAMIDADE_PUBLICA"].ToString()) ? reader["HABILITAR_TEMAS_CALAMIDADE_PUBLICA"].ToString() == "1" : false,
+                    flagLicitacoesFiltro = !string.IsNullOrEmpty(reader["FLAG_LICITACOES_FILTRO"].ToString()) ? reader["FLAG_LICITACOES_FILTRO"].ToString() == "1" : false,
                     filtroEntidade = !string.IsNullOrEmpty(reader["FILTRO_ENTIDADE"].ToString()) ? reader["FILTRO_ENTIDADE"].ToString().Trim() : "",
                     filtroEntidadeBanco = !string.IsNullOrEmpty(reader["FILTRO_ENTIDADE_BANCO"].ToString()) ? reader["FILTRO_ENTIDADE_BANCO"].ToString().Trim() : "",
                     filtroAno = !string.IsNullOrEmpty(reader["FILTRO_ANO"].ToString()) ? reader["FILTRO_ANO"].ToString().Trim() : "",
@@ -200,8 +200,8 @@ namespace Torravo.TB.Negocio.Repositorio
                     filtroOrgao = !string.IsNullOrEmpty(reader["FILTRO_ORGAO"].ToString()) ? reader["FILTRO_ORGAO"].ToString().Trim() : "",
                     filtroOrgaoCodigo = !string.IsNullOrEmpty(reader["FILTRO_ORGAO_CODIGO"].ToString()) ? reader["FILTRO_ORGAO_CODIGO"].ToString().Trim() : "",
                     filtroSituacaoProcesso = !string.IsNullOrEmpty(reader["FILTRO_SITUACAOPROCESSO"].ToString()) ? reader["FILTRO_SITUACAOPROCESSO"].ToString().Trim() : "",
-                    flagOrdemAnexo = !string.IsNullOrEmpty(reader["FLAG_ORDEM_ANEXO"].ToString()) ? Convert.ToBoolean(reader["FLAG_ORDEM_ANEXO"].ToString() == "1" ? true : false) : false,
-                    flagInstrumentosContratuaisFiltro = !string.IsNullOrEmpty(reader["FLAG_FILTRO_INSTRUMENTOS_CONTRATUAIS"].ToString()) ? Convert.ToBoolean(reader["FLAG_FILTRO_INSTRUMENTOS_CONTRATUAIS"].ToString() == "1" ? true : false) : false
+                    flagOrdemAnexo = !string.IsNullOrEmpty(reader["FLAG_ORDEM_ANEXO"].ToString()) ? reader["FLAG_ORDEM_ANEXO"].ToString() == "1" : false,
+                    flagInstrumentosContratuaisFiltro = !string.IsNullOrEmpty(reader["FLAG_FILTRO_INSTRUMENTOS_CONTRATUAIS"].ToString()) ? reader["FLAG_FILTRO_INSTRUMENTOS_CONTRATUAIS"].ToString() == "1" : false
                 };
 
                 // Payroll parameters are loaded only when PAR_FOL_PAG_GES_PES has rows, and are
@@ -220,9 +220,7 @@ namespace Torravo.TB.Negocio.Repositorio
 
                         VerbasDesconto parametroVerbaFolha = new VerbasDesconto();
 
-                        Torravo.TB.DominioAdmTB.Dominio.ConfigDB banco = new Torravo.TB.DominioAdmTB.Dominio.ConfigDB();
-
-                        banco = obterDescricaoDoBanco(item[2].ToString().Trim());
+                        Torravo.TB.DominioAdmTB.Dominio.ConfigDB banco = obterDescricaoDoBanco(item[2].ToString().Trim());
 
                         paramFolha.NomeBanco = banco.destinoDB.ToString();
                         paramFolha.DescricaoBanco = banco.descricaoDB.ToString();
@@ -273,23 +271,23 @@ namespace Torravo.TB.Negocio.Repositorio
             foreach (DataRow item in locListaAux.Rows)
             {
 
-                OcorrenciaBaseLocalizacao itemAux1 = new OcorrenciaBaseLocalizacao();
+                OcorrenciaBaseLocalizacao ocorrencia = new OcorrenciaBaseLocalizacao();
 
-                itemAux1.NomeBanco = item[1].ToString().Trim().ToUpper();
-                itemAux1.DescricaoBanco = item[0].ToString().Trim().ToUpper();
-                itemAux1.LocalizacaoBloqueada = item[2].ToString().Trim().ToUpper();
+                ocorrencia.NomeBanco = item[1].ToString().Trim().ToUpper();
+                ocorrencia.DescricaoBanco = item[0].ToString().Trim().ToUpper();
+                ocorrencia.LocalizacaoBloqueada = item[2].ToString().Trim().ToUpper();
 
                 // With no portal rows, the first location adds the empty object to the list. Later
                 // locations then go to lista[0], which is that same object.
                 if (lista.Count == 0)
                 {
-                    parametroPortal.parametrosPortalBloqueioLocalizacao.OcorrenciasBaseLocalizacao.Add(itemAux1);
+                    parametroPortal.parametrosPortalBloqueioLocalizacao.OcorrenciasBaseLocalizacao.Add(ocorrencia);
 
                     lista.Add(parametroPortal);
                 }
                 else
                 {
-                    lista[0].parametrosPortalBloqueioLocalizacao.OcorrenciasBaseLocalizacao.Add(itemAux1);
+                    lista[0].parametrosPortalBloqueioLocalizacao.OcorrenciasBaseLocalizacao.Add(ocorrencia);
                 }
 
             }
@@ -886,17 +884,17 @@ namespace Torravo.TB.Negocio.Repositorio
         /// </summary>
         public string BuscarEstado()
         {
-            string apenasPublicidade = string.Empty;
+            string siglasEstado = string.Empty;
 
 
             using (Conexao = new Contexto())
             {
-                apenasPublicidade = this.Conexao.RetornaDescricao(this.procedureBuscaSiglaEstado);
+                siglasEstado = this.Conexao.RetornaDescricao(this.procedureBuscaSiglaEstado);
             }
 
-            if (!string.IsNullOrEmpty(apenasPublicidade))
+            if (!string.IsNullOrEmpty(siglasEstado))
             {
-                return apenasPublicidade.Split(',')[0];
+                return siglasEstado.Split(',')[0];
             }
             else
             {
@@ -906,16 +904,16 @@ namespace Torravo.TB.Negocio.Repositorio
 
         public string[] BuscarTodasSiglasEstado()
         {
-            string apenasPublicidade = string.Empty;
+            string siglasEstado = string.Empty;
 
             using (Conexao = new Contexto())
             {
-                apenasPublicidade = this.Conexao.RetornaDescricao(this.procedureBuscaSiglaEstado);
+                siglasEstado = this.Conexao.RetornaDescricao(this.procedureBuscaSiglaEstado);
             }
 
-            if (!string.IsNullOrEmpty(apenasPublicidade))
+            if (!string.IsNullOrEmpty(siglasEstado))
             {
-                return apenasPublicidade.Split(',');
+                return siglasEstado.Split(',');
             }
             else
             {
@@ -1125,11 +1123,11 @@ namespace Torravo.TB.Negocio.Repositorio
 
                                     // These hold the last value read for each screen type, but
                                     // each UPDATE uses the value from its own screen only.
-                                    string authSersEfe = "0";
-                                    string authSersComissionados = "0";
-                                    string authSersEstagiarios = "0";
-                                    string authSersTemporarios = "0";
-                                    string authSersMenoresAprendizes = "0";
+                                    string ServidoresEfetivos = "0";
+                                    string ServidoresComissionados = "0";
+                                    string ServidoresEstagiarios = "0";
+                                    string ServidoresTemporarios = "0";
+                                    string ServidoresMenoresAprendizes = "0";
                                     string TipoAtoAdimissao = "0";
                                     string TipoAtoNomeacao = "0";
                                     string TipoAtoExoneracao = "0";
@@ -1142,7 +1140,7 @@ namespace Torravo.TB.Negocio.Repositorio
                                         // are considered.
                                         if (telaSubComando.SelectSingleNode("Codigo").InnerText.IndexOf("Tela_DW_LC131_AP_") == 0)
                                         {
-                                            string bdAtual = string.Empty;
+                                            string strScriptUpdate = string.Empty;
 
                                             string codTelaCompleta = telaSubComando.SelectSingleNode("Codigo").InnerText.Trim();
                                             codTelaCompleta = codTelaCompleta.Replace("Tela_", string.Empty);
@@ -1166,61 +1164,61 @@ namespace Torravo.TB.Negocio.Repositorio
 
                                             if (("_ServidoresEfetivos" == codTela))
                                             {
-                                                authSersEfe = telaSubComando.SelectSingleNode("Titulo").InnerText;
-                                                bdAtual = " UPDATE PAR_FOL_PAG_GES_PES SET COD_VIN_EFETIVOS = '" + escapaSql(authSersEfe) + "' WHERE DSC_NOM_BAN = '" + escapaSql(codTelaCompleta) + "'  ";
+                                                ServidoresEfetivos = telaSubComando.SelectSingleNode("Titulo").InnerText;
+                                                strScriptUpdate = " UPDATE PAR_FOL_PAG_GES_PES SET COD_VIN_EFETIVOS = '" + escapaSql(ServidoresEfetivos) + "' WHERE DSC_NOM_BAN = '" + escapaSql(codTelaCompleta) + "'  ";
                                             }
                                             else if (("_ServidoresComissionados" == codTela))
                                             {
-                                                authSersComissionados = telaSubComando.SelectSingleNode("Titulo").InnerText;
-                                                bdAtual = " UPDATE PAR_FOL_PAG_GES_PES SET COD_VIN_COMISSIONADOS = '" + escapaSql(authSersComissionados) + "' WHERE DSC_NOM_BAN = '" + escapaSql(codTelaCompleta) + "'  ";
+                                                ServidoresComissionados = telaSubComando.SelectSingleNode("Titulo").InnerText;
+                                                strScriptUpdate = " UPDATE PAR_FOL_PAG_GES_PES SET COD_VIN_COMISSIONADOS = '" + escapaSql(ServidoresComissionados) + "' WHERE DSC_NOM_BAN = '" + escapaSql(codTelaCompleta) + "'  ";
                                             }
                                             else if (("_ServidoresEstagiarios" == codTela))
                                             {
-                                                authSersEstagiarios = telaSubComando.SelectSingleNode("Titulo").InnerText;
-                                                bdAtual = " UPDATE PAR_FOL_PAG_GES_PES SET COD_VIN_ESTAGIARIOS = '" + escapaSql(authSersEstagiarios) + "' WHERE DSC_NOM_BAN = '" + escapaSql(codTelaCompleta) + "'  ";
+                                                ServidoresEstagiarios = telaSubComando.SelectSingleNode("Titulo").InnerText;
+                                                strScriptUpdate = " UPDATE PAR_FOL_PAG_GES_PES SET COD_VIN_ESTAGIARIOS = '" + escapaSql(ServidoresEstagiarios) + "' WHERE DSC_NOM_BAN = '" + escapaSql(codTelaCompleta) + "'  ";
                                             }
                                             else if (("_ServidoresTemporarios" == codTela))
                                             {
-                                                authSersTemporarios = telaSubComando.SelectSingleNode("Titulo").InnerText;
-                                                bdAtual = " UPDATE PAR_FOL_PAG_GES_PES SET COD_VIN_TEMPORARIOS = '" + escapaSql(authSersTemporarios) + "' WHERE DSC_NOM_BAN = '" + escapaSql(codTelaCompleta) + "'  ";
+                                                ServidoresTemporarios = telaSubComando.SelectSingleNode("Titulo").InnerText;
+                                                strScriptUpdate = " UPDATE PAR_FOL_PAG_GES_PES SET COD_VIN_TEMPORARIOS = '" + escapaSql(ServidoresTemporarios) + "' WHERE DSC_NOM_BAN = '" + escapaSql(codTelaCompleta) + "'  ";
                                             }
                                             else if (("_ServidoresMenoresAprendizes" == codTela))
                                             {
-                                                authSersMenoresAprendizes = telaSubComando.SelectSingleNode("Titulo").InnerText;
-                                                bdAtual = " UPDATE PAR_FOL_PAG_GES_PES SET COD_VIN_MENOR_APRENDIZ = '" + escapaSql(authSersMenoresAprendizes) + "' WHERE DSC_NOM_BAN = '" + escapaSql(codTelaCompleta) + "'  ";
+                                                ServidoresMenoresAprendizes = telaSubComando.SelectSingleNode("Titulo").InnerText;
+                                                strScriptUpdate = " UPDATE PAR_FOL_PAG_GES_PES SET COD_VIN_MENOR_APRENDIZ = '" + escapaSql(ServidoresMenoresAprendizes) + "' WHERE DSC_NOM_BAN = '" + escapaSql(codTelaCompleta) + "'  ";
                                             }
                                             else if (("_TipoAtoAdimissao" == codTela))
                                             {
                                                 TipoAtoAdimissao = telaSubComando.SelectSingleNode("Titulo").InnerText;
-                                                bdAtual = " UPDATE PAR_FOL_PAG_GES_PES SET COD_ATO_ADMISSAO = '" + escapaSql(TipoAtoAdimissao) + "' WHERE DSC_NOM_BAN = '" + escapaSql(codTelaCompleta) + "'  ";
+                                                strScriptUpdate = " UPDATE PAR_FOL_PAG_GES_PES SET COD_ATO_ADMISSAO = '" + escapaSql(TipoAtoAdimissao) + "' WHERE DSC_NOM_BAN = '" + escapaSql(codTelaCompleta) + "'  ";
                                             }
                                             else if (("_TipoAtoNomeacao" == codTela))
                                             {
                                                 TipoAtoNomeacao = telaSubComando.SelectSingleNode("Titulo").InnerText;
-                                                bdAtual = " UPDATE PAR_FOL_PAG_GES_PES SET COD_ATO_NOMEACAO = '" + escapaSql(TipoAtoNomeacao) + "' WHERE DSC_NOM_BAN = '" + escapaSql(codTelaCompleta) + "'  ";
+                                                strScriptUpdate = " UPDATE PAR_FOL_PAG_GES_PES SET COD_ATO_NOMEACAO = '" + escapaSql(TipoAtoNomeacao) + "' WHERE DSC_NOM_BAN = '" + escapaSql(codTelaCompleta) + "'  ";
                                             }
                                             else if (("_TipoAtoExoneracao" == codTela))
                                             {
                                                 TipoAtoExoneracao = telaSubComando.SelectSingleNode("Titulo").InnerText;
-                                                bdAtual = " UPDATE PAR_FOL_PAG_GES_PES SET COD_ATO_EXONERACAO = '" + escapaSql(TipoAtoExoneracao) + "' WHERE DSC_NOM_BAN = '" + escapaSql(codTelaCompleta) + "'  ";
+                                                strScriptUpdate = " UPDATE PAR_FOL_PAG_GES_PES SET COD_ATO_EXONERACAO = '" + escapaSql(TipoAtoExoneracao) + "' WHERE DSC_NOM_BAN = '" + escapaSql(codTelaCompleta) + "'  ";
                                             }
                                             else if (("_TipoAtoDetalhamentoCargo" == codTela))
                                             {
                                                 TipoAtoDetalhamentoCargo = telaSubComando.SelectSingleNode("Titulo").InnerText;
-                                                bdAtual = " UPDATE PAR_FOL_PAG_GES_PES SET COD_ATO_DETAL_CARGOS = '" + escapaSql(TipoAtoDetalhamentoCargo) + "' WHERE DSC_NOM_BAN = '" + escapaSql(codTelaCompleta) + "'  ";
+                                                strScriptUpdate = " UPDATE PAR_FOL_PAG_GES_PES SET COD_ATO_DETAL_CARGOS = '" + escapaSql(TipoAtoDetalhamentoCargo) + "' WHERE DSC_NOM_BAN = '" + escapaSql(codTelaCompleta) + "'  ";
                                             }
                                             else if (("_TipoAtoCessao" == codTela))
                                             {
                                                 TipoAtoCessao = telaSubComando.SelectSingleNode("Titulo").InnerText;
-                                                bdAtual = " UPDATE PAR_FOL_PAG_GES_PES SET COD_ATO_CESSAO = '" + escapaSql(TipoAtoCessao) + "' WHERE DSC_NOM_BAN = '" + escapaSql(codTelaCompleta) + "'  ";
+                                                strScriptUpdate = " UPDATE PAR_FOL_PAG_GES_PES SET COD_ATO_CESSAO = '" + escapaSql(TipoAtoCessao) + "' WHERE DSC_NOM_BAN = '" + escapaSql(codTelaCompleta) + "'  ";
                                             }
 
                                             // Screens whose suffix matches none of the known names
                                             // produce no statement and are skipped.
-                                            if (!string.IsNullOrEmpty(bdAtual))
+                                            if (!string.IsNullOrEmpty(strScriptUpdate))
                                             {
                                                 using (Contexto conexao = new Torravo.TB.Negocio.Conexao.Contexto())
-                                                    conexao.Executa(bdAtual);
+                                                    conexao.Executa(strScriptUpdate);
                                             }
                                         }
                                     }
@@ -1617,23 +1615,23 @@ namespace Torravo.TB.Negocio.Repositorio
 
                 string strScript = " UPDATE [dbo].[PARAMETROS_FINANCEIRA] ";
 
-                strScript = strScript + "  SET  [IN_VISIBLE_DT_LIQUIDACAO] 				= " + ((parametrosFinanceira.isVisibleDataLiquidacao.Equals(true)) ? 1 : 0).ToString(); 
-                strScript = strScript + "      ,[IN_VISIBLE_DT_VENCIMENTO] 					= " + ((parametrosFinanceira.isVisibleDataVencimento.Equals(true)) ? 1 : 0).ToString();
-                strScript = strScript + "      ,[IN_VISIBLE_DT_PAGAMENTO]  					= " + ((parametrosFinanceira.isVisibleDataPagamento.Equals(true)) ? 1 : 0).ToString();
-                strScript = strScript + "      ,[IN_VISIBLE_NR_EMPENHO]    					= " + ((parametrosFinanceira.isVisibleNumeroEmpenho.Equals(true)) ? 1 : 0).ToString();
-                strScript = strScript + "      ,[IN_VISIBLE_NM_RAZAO_SOCIAL] 				= " + ((parametrosFinanceira.isVisibleRazaoSocial.Equals(true)) ? 1 : 0).ToString();
-                strScript = strScript + "      ,[IN_VISIBLE_NR_CPF_CNPJ] 						= " + ((parametrosFinanceira.isVisibleCPFCNPJ.Equals(true)) ? 1 : 0).ToString();
-                strScript = strScript + "      ,[IN_VISIBLE_DS_HISTORICO_EMPENHO] 			= " + ((parametrosFinanceira.isVisibleHistoricoEmpenho.Equals(true)) ? 1 : 0).ToString();
-                strScript = strScript + "      ,[IN_VISIBLE_NM_CONTRATO] 					= " + ((parametrosFinanceira.isVisibleContrato.Equals(true)) ? 1 : 0).ToString();
-                strScript = strScript + "      ,[IN_VISIBLE_DS_DOCUMENTO_FISCAL] 			= " + ((parametrosFinanceira.isVisibleDocumentoFiscal.Equals(true)) ? 1 : 0).ToString();
-                strScript = strScript + "      ,[IN_VISIBLE_NR_VALOR] 						= " + ((parametrosFinanceira.isVisibleValor.Equals(true)) ? 1 : 0).ToString();
-                strScript = strScript + "      ,[IN_VISIBLE_ST_SITUACAO] 					= " + ((parametrosFinanceira.isVisibleSituacao.Equals(true)) ? 1 : 0).ToString();
-                strScript = strScript + "      ,[IN_VISIBLE_NR_PROCESSO_COMPRA] 				= " + ((parametrosFinanceira.isVisibleProcessoCompra.Equals(true)) ? 1 : 0).ToString();
-                strScript = strScript + "      ,[IN_VISIBLE_NR_PROCESSO_ADMINISTRATIVO] 	= " + ((parametrosFinanceira.isVisibleProcessoAdministrativo.Equals(true)) ? 1 : 0).ToString();
-                strScript = strScript + "      ,[IN_VISIBLE_NR_PROCESSO_PAGAMENTO] 			= " + ((parametrosFinanceira.isVisibleProcessoPagamento.Equals(true)) ? 1 : 0).ToString();
-                strScript = strScript + "      ,[IN_VISIBLE_PROCESSO_LICITATORIO] 			= " + ((parametrosFinanceira.isVisibleProcessoLicitatorio.Equals(true)) ? 1 : 0).ToString();
-                strScript = strScript + "      ,[IN_VISIBLE_DS_JUSTIFICATIVA] 			= " + ((parametrosFinanceira.isVisibleDsJustificativa.Equals(true)) ? 1 : 0).ToString();
-                strScript = strScript + "      ,[IN_VISIBLE_NR_PROCESSO_JUSTIFICATIVA_FORMATADO] 			= " + ((parametrosFinanceira.isVisibleNrProcessoJustificativaFormatado.Equals(true)) ? 1 : 0).ToString();
+                strScript = strScript + "  SET  [IN_VISIBLE_DT_LIQUIDACAO] 				= " + (parametrosFinanceira.isVisibleDataLiquidacao ? 1 : 0).ToString(); 
+                strScript = strScript + "      ,[IN_VISIBLE_DT_VENCIMENTO] 					= " + (parametrosFinanceira.isVisibleDataVencimento ? 1 : 0).ToString();
+                strScript = strScript + "      ,[IN_VISIBLE_DT_PAGAMENTO]  					= " + (parametrosFinanceira.isVisibleDataPagamento ? 1 : 0).ToString();
+                strScript = strScript + "      ,[IN_VISIBLE_NR_EMPENHO]    					= " + (parametrosFinanceira.isVisibleNumeroEmpenho ? 1 : 0).ToString();
+                strScript = strScript + "      ,[IN_VISIBLE_NM_RAZAO_SOCIAL] 				= " + (parametrosFinanceira.isVisibleRazaoSocial ? 1 : 0).ToString();
+                strScript = strScript + "      ,[IN_VISIBLE_NR_CPF_CNPJ] 						= " + (parametrosFinanceira.isVisibleCPFCNPJ ? 1 : 0).ToString();
+                strScript = strScript + "      ,[IN_VISIBLE_DS_HISTORICO_EMPENHO] 			= " + (parametrosFinanceira.isVisibleHistoricoEmpenho ? 1 : 0).ToString();
+                strScript = strScript + "      ,[IN_VISIBLE_NM_CONTRATO] 					= " + (parametrosFinanceira.isVisibleContrato ? 1 : 0).ToString();
+                strScript = strScript + "      ,[IN_VISIBLE_DS_DOCUMENTO_FISCAL] 			= " + (parametrosFinanceira.isVisibleDocumentoFiscal ? 1 : 0).ToString();
+                strScript = strScript + "      ,[IN_VISIBLE_NR_VALOR] 						= " + (parametrosFinanceira.isVisibleValor ? 1 : 0).ToString();
+                strScript = strScript + "      ,[IN_VISIBLE_ST_SITUACAO] 					= " + (parametrosFinanceira.isVisibleSituacao ? 1 : 0).ToString();
+                strScript = strScript + "      ,[IN_VISIBLE_NR_PROCESSO_COMPRA] 				= " + (parametrosFinanceira.isVisibleProcessoCompra ? 1 : 0).ToString();
+                strScript = strScript + "      ,[IN_VISIBLE_NR_PROCESSO_ADMINISTRATIVO] 	= " + (parametrosFinanceira.isVisibleProcessoAdministrativo ? 1 : 0).ToString();
+                strScript = strScript + "      ,[IN_VISIBLE_NR_PROCESSO_PAGAMENTO] 			= " + (parametrosFinanceira.isVisibleProcessoPagamento ? 1 : 0).ToString();
+                strScript = strScript + "      ,[IN_VISIBLE_PROCESSO_LICITATORIO] 			= " + (parametrosFinanceira.isVisibleProcessoLicitatorio ? 1 : 0).ToString();
+                strScript = strScript + "      ,[IN_VISIBLE_DS_JUSTIFICATIVA] 			= " + (parametrosFinanceira.isVisibleDsJustificativa ? 1 : 0).ToString();
+                strScript = strScript + "      ,[IN_VISIBLE_NR_PROCESSO_JUSTIFICATIVA_FORMATADO] 			= " + (parametrosFinanceira.isVisibleNrProcessoJustificativaFormatado ? 1 : 0).ToString();
                 strScript += " WHERE [ID_PARAMETROS_FINANCEIRA] = 1 ";
 
                 using (Conexao = new Contexto())

@@ -26,7 +26,7 @@ namespace Torravo.TB.Negocio.Repositorio
         /// column's "True"/"False" text maps back to a bool. Row order is whatever the query
         /// produced.
         /// </summary>
-        private List<Perguntas> TransformaEmListaDeePerguntas(SqlDataReader reader)
+        private List<Perguntas> TransformaEmListaDePerguntas(SqlDataReader reader)
         {
             List<Perguntas> perguntas = new List<Perguntas>();
 
@@ -240,7 +240,7 @@ namespace Torravo.TB.Negocio.Repositorio
                     Conexao = new Contexto();
                     dr = Conexao.ExecutaDr(script);
                 }
-                return this.TransformaEmListaDeePerguntas(dr);
+                return this.TransformaEmListaDePerguntas(dr);
             }
             finally
             {
@@ -268,7 +268,7 @@ namespace Torravo.TB.Negocio.Repositorio
                 var dr = Conexao.ExecutaDr(script);
                 // The id is the table key, so at most one row is expected. FirstOrDefault yields
                 // null when none is found.
-                return this.TransformaEmListaDeePerguntas(dr).FirstOrDefault();
+                return this.TransformaEmListaDePerguntas(dr).FirstOrDefault();
             }
             finally
             {

@@ -24,7 +24,7 @@ namespace Torravo.TB.RepositorioADOAdmTB.Repositorio
 
         private List<TermosUso> Listar(SqlDataReader reader)
         {
-            List<TermosUso> listaUsuarios = new List<TermosUso>();
+            List<TermosUso> listaTermosUso = new List<TermosUso>();
 
             while (reader.Read())
             {
@@ -36,17 +36,17 @@ namespace Torravo.TB.RepositorioADOAdmTB.Repositorio
                     AceiteTermoUso = int.Parse(reader["ACEITE_TERMO_USO"].ToString()),
                     VersaoTermosUso = int.Parse(reader["VERSAO_TERMO_USO"].ToString())
                 };
-                listaUsuarios.Add(termosUso);
+                listaTermosUso.Add(termosUso);
             }
             reader.Close();
-            return listaUsuarios;
+            return listaTermosUso;
         }
 
         public void Salvar(TermosUso termosUso)
         {
-            TermosUso TermosUso_ = ListarPorId(termosUso.UsuarioID.ToString());
+            TermosUso existente = ListarPorId(termosUso.UsuarioID.ToString());
 
-            if (TermosUso_ == null)
+            if (existente == null)
             {
                 Inserir(termosUso);
                 return;
@@ -116,12 +116,12 @@ namespace Torravo.TB.RepositorioADOAdmTB.Repositorio
                 string sSQL = "SELECT * FROM TERMOS_USO where USUARIO_ID = ";
                 sSQL += string.Format(" '{0}' ", Escapar(id));
                 SqlDataReader reader = contexto.ExecutaDr(sSQL);
-                List<TermosUso> termosUso_ = Listar(reader);
+                List<TermosUso> lista = Listar(reader);
 
-                if (termosUso_.Count < 1)
+                if (lista.Count < 1)
                     return null;
 
-                return termosUso_[0];
+                return lista[0];
             }
         }
 

@@ -193,7 +193,7 @@ namespace Torravo.TB.RepositorioADOAdmTB.Repositorio
             }
         }
 
-        public IEnumerable<Util> ListarOrgaoFiltro(string BancoDados, int anoVigentia)
+        public IEnumerable<Util> ListarOrgaoFiltro(string BancoDados, int anoVigencia)
         {
             using (ConexaoOutros = new ContextoOutros(BancoDados))
             {
@@ -203,7 +203,7 @@ namespace Torravo.TB.RepositorioADOAdmTB.Repositorio
                 sql += ", LC_Dim_Orgao.ds_OrgaoAbreviado orgao ";
                 sql += "FROM LC_Dim_Orgao ";
                 sql += "WHERE LC_Dim_Orgao.id_Orgao <> -1 ";
-                sql += "AND LC_Dim_Orgao.dt_Ano = " + anoVigentia.ToString() + " ";
+                sql += "AND LC_Dim_Orgao.dt_Ano = " + anoVigencia.ToString() + " ";
                 sql += "AND nr_Nivel = 1 ";
                 sql += "ORDER BY LC_Dim_Orgao.ds_OrgaoAbreviado ";
 
@@ -221,10 +221,10 @@ namespace Torravo.TB.RepositorioADOAdmTB.Repositorio
             list.Add(obj);
             while (reader.Read())
             {
-                Util _obj2 = new Util();
-                _obj2.filtroOrgaoCodigo = reader["idOrgao"].ToString();
-                _obj2.filtroOrgao = reader["orgao"].ToString();
-                list.Add(_obj2);
+                Util orgao = new Util();
+                orgao.filtroOrgaoCodigo = reader["idOrgao"].ToString();
+                orgao.filtroOrgao = reader["orgao"].ToString();
+                list.Add(orgao);
             }
             reader.Close();
             return list;
@@ -263,10 +263,10 @@ namespace Torravo.TB.RepositorioADOAdmTB.Repositorio
             list.Add(obj);
             while (reader.Read())
             {
-                Util _obj2 = new Util();
-                _obj2.filtroUnidadeGestoraCodigo = reader["cdUnidadeGestora"].ToString();
-                _obj2.filtroUnidadeGestora = reader["ds_UnidadeGestora"].ToString();
-                list.Add(_obj2);
+                Util unidade = new Util();
+                unidade.filtroUnidadeGestoraCodigo = reader["cdUnidadeGestora"].ToString();
+                unidade.filtroUnidadeGestora = reader["ds_UnidadeGestora"].ToString();
+                list.Add(unidade);
             }
             reader.Close();
             return list;
@@ -290,11 +290,11 @@ namespace Torravo.TB.RepositorioADOAdmTB.Repositorio
             }
             else
             {
-                Util _obj = new Util();
+                Util consolidado = new Util();
                 // The code 9999 marks the consolidated entry that sits ahead of the real units.
-                _obj.idUnidadeGestora = 9999;
-                _obj.nmUnidadeGestora = "Consolidado";
-                list.Add(_obj);
+                consolidado.idUnidadeGestora = 9999;
+                consolidado.nmUnidadeGestora = "Consolidado";
+                list.Add(consolidado);
                 while (reader.Read())
                 {
 
