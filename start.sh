@@ -1,7 +1,7 @@
 #!/bin/bash
 # Sobe o programa em 127.0.0.1: o stand-in do SQL Server (porta 14330, dados mantidos entre as
 # execuções em $DADOS), o SMTP (porta 2525), o fastcgi-mono-server4 com a aplicação web
-# (002_TorravoTBControllers em "/", porta 9080) e o nginx (conf/nginx.conf, porta 8080).
+# (TorravoTBControllers em "/", porta 9080) e o nginx (conf/nginx.conf, porta 8080).
 #   bash start.sh          sobe tudo (compila antes) e imprime o endereço
 #   bash start.sh stop     encerra o que start.sh subiu
 set -e
@@ -23,7 +23,7 @@ espera() {  # espera a porta $1 aceitar conexões
 
 if [ "$1" = stop ]; then para; echo "parado"; exit 0; fi
 para
-mkdir -p "$DADOS/banco" "$DADOS/nginx-tmp" 002_TorravoTBControllers/pronimtb/Imagens 002_TorravoTBControllers/pronimtb/Upload
+mkdir -p "$DADOS/banco" "$DADOS/nginx-tmp" TorravoTBControllers/pronimtb/Imagens TorravoTBControllers/pronimtb/Upload
 
 dotnet build TorravoTB.slnx -nologo -v q
 dotnet build stubs/SqlServer -c Release -nologo -v q
@@ -32,9 +32,9 @@ dotnet stubs/SqlServer/bin/Release/net10.0/SqlServer.dll 14330 "$DADOS/banco" Da
 echo $! > "$DADOS/sql.pid"
 /usr/bin/python3 -u -m aiosmtpd -n -l 127.0.0.1:2525 > "$DADOS/smtp.log" 2>&1 &
 echo $! > "$DADOS/smtp.pid"
-(cd 002_TorravoTBControllers && exec fastcgi-mono-server4 /applications=/:"$RAIZ/002_TorravoTBControllers" /socket=tcp:127.0.0.1:9080) > "$DADOS/fastcgi.log" 2>&1 &
+(cd TorravoTBControllers && exec fastcgi-mono-server4 /applications=/:"$RAIZ/TorravoTBControllers" /socket=tcp:127.0.0.1:9080) > "$DADOS/fastcgi.log" 2>&1 &
 echo $! > "$DADOS/fastcgi.pid"
-sed -e "s|@DADOS@|$DADOS|g" -e "s|@RAIZ@|$RAIZ/002_TorravoTBControllers|g" conf/nginx.conf > "$DADOS/nginx.conf"
+sed -e "s|@DADOS@|$DADOS|g" -e "s|@RAIZ@|$RAIZ/TorravoTBControllers|g" conf/nginx.conf > "$DADOS/nginx.conf"
 espera 14330; espera 2525; espera 9080
 nginx -c "$DADOS/nginx.conf"
 echo "Portal TB: http://127.0.0.1:8080/  (logs em $DADOS; para encerrar: bash start.sh stop)"

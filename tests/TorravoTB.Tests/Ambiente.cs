@@ -29,7 +29,7 @@ namespace TorravoTB.Tests
             // Mono; ao iniciar, o System.Web do Mono troca a configuração pela da aplicação web, e a do
             // teste (a connection string) é posta de volta.
             var sistema = typeof(ConfigurationManager).GetProperty("ConfigurationSystem", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-            AppDomain.CurrentDomain.SetData(".appPath", Path.Combine(PastaDoRepositorio(), "002_TorravoTBControllers") + Path.DirectorySeparatorChar);
+            AppDomain.CurrentDomain.SetData(".appPath", Path.Combine(PastaDoRepositorio(), "TorravoTBControllers") + Path.DirectorySeparatorChar);
             AppDomain.CurrentDomain.SetData(".appVPath", "/");
             System.Web.Hosting.HostingEnvironment.ApplicationPhysicalPath.ToString();
             typeof(ConfigurationManager).GetMethod("ChangeConfigurationSystem", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new[] { sistema });

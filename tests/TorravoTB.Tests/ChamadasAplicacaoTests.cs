@@ -8,7 +8,7 @@ using Xunit;
 namespace TorravoTB.Tests
 {
     /// <summary>
-    /// Chamadas da parte 003 que nenhuma tela usa (JOBS #13–#17): cada uma pelo construtor que o
+    /// Chamadas de TorravoTB.Aplicacao que nenhuma tela usa (JOBS #13–#17): cada uma pelo construtor que o
     /// código oferece, sobre linhas que o próprio teste grava e apaga no fim.
     /// </summary>
     public class ChamadasAplicacaoTests
